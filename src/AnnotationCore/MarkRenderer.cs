@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using ImageGear.Core;
+using ImageGear.ART;
 using AnnotationViews;
 using AnnotationMenus;
 
@@ -20,6 +21,49 @@ namespace AnnotationCore
         private float markerSize;
         private bool autoClose;
         private int closeDistance;
+
+        /// <summary>
+        /// Makes the preview layer and picks the drawing for the mark type; rectangle-like marks
+        /// (rectangle, text, image and the other boxes) preview as a rectangle.
+        /// </summary>
+        public MarkRenderer(ImGearARTMarkType markType, Color color, float markerSize, bool autoClose, int closeDistance)
+        {
+            this.color = color;
+            this.markerSize = markerSize;
+            this.autoClose = autoClose;
+            this.closeDistance = closeDistance;
+            layer = new Canvas();
+            layer.IsHitTestVisible = false;
+
+            switch (markType)
+            {
+                case ImGearARTMarkType.ImtArtEllipse:
+                    drawPoints = DrawEllipse;
+                    break;
+                case ImGearARTMarkType.ImtArtLine:
+                case ImGearARTMarkType.ImtArtRuler:
+                    drawPoints = DrawLine;
+                    break;
+                case ImGearARTMarkType.ImtArtPolygon:
+                    drawPoints = DrawPolygon;
+                    break;
+                case ImGearARTMarkType.ImtArtPolyline:
+                case ImGearARTMarkType.ImtArtChain:
+                case ImGearARTMarkType.ImtArtPolyRuler:
+                case ImGearARTMarkType.ImtArtProtractor:
+                    drawPoints = DrawPolyline;
+                    break;
+                case ImGearARTMarkType.ImtArtPoint:
+                    drawPoints = DrawMarker;
+                    break;
+                case ImGearARTMarkType.ImtArtCurve:
+                    drawPoints = DrawCurve;
+                    break;
+                default:
+                    drawPoints = DrawRectangle;
+                    break;
+            }
+        }
 
         /// <summary>
         /// Adds the preview layer to the view's surface at most once, then redraws it from scratch

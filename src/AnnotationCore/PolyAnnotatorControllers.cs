@@ -214,6 +214,16 @@ namespace AnnotationCore
         {
         }
 
+        /// <summary>
+        /// Resizes the mark to the last point of the drag, in page coordinates.
+        /// </summary>
+        public override void ApplyPoints(ImGearPoint[] points, bool isFinal)
+        {
+            ImGearPoint point = (ImGearPoint)Controller.ႤႭႰ(points[points.Length - 1]);
+            controller.Resize(targetMark, point, controllerData);
+            _annotator.View.Invalidate();
+        }
+
         private ImGearARTMark targetMark;
         private ImGearAnnotatorMarkController controller;
         private ImGearAnnotatorMarkControllerData controllerData;

@@ -16,6 +16,17 @@ namespace AnnotationCore
       private ImGearARTPage page;
       
       /// <summary>
+      /// Converts one point from view (device) coordinates to page coordinates through the page and
+      /// the view's display.
+      /// </summary>
+      public IImGearPoint ႤႭႰ(ImGearPoint point)
+      {
+         ImGearDoublePoint[] points = new ImGearDoublePoint[] { new ImGearDoublePoint(point.X, point.Y) };
+         page.ConvertCoordinates(registrar.View, registrar.View.PageDisplay, ImGearCoordConvModes.DEVICE_TO_IMAGE, points);
+         return new ImGearPoint((int)System.Math.Round(points[0].X), (int)System.Math.Round(points[0].Y));
+      }
+
+      /// <summary>
       /// Passes both corners through ႤႭႰ and builds the rectangle from the two results.
       /// </summary>
       public IImGearRectangle TransformRectangle(IImGearRectangle rectangle)

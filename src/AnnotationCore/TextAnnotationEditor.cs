@@ -22,6 +22,44 @@ namespace AnnotationCore
 		private AnnotationViews.IAnnotationView view;
 		private bool keepFocus;
 		
+		public TextAnnotationEditor(AnnotationViews.MarkControllerRegistrar registrar, ImGearARTText textMark)
+		{
+			this.registrar = registrar;
+			this.textMark = textMark;
+			view = registrar.View;
+		}
+		
+		/// <summary>
+		/// Shows the mark's text in a text box laid over the mark; losing the focus or closing the
+		/// popup writes it back.
+		/// </summary>
+		public void Open()
+		{
+			ImGearDoublePoint[] corners = new ImGearDoublePoint[] { new ImGearDoublePoint(textMark.X, textMark.Y), new ImGearDoublePoint(textMark.X + textMark.Width, textMark.Y + textMark.Height) };
+			view.PageDisplay.ConvertCoordinates(view, ImGearCoordConvModes.IMAGE_TO_DEVICE, corners);
+			
+			textBox = new ArtTextBox(view.IsReadOnly());
+			textBox.Text = textMark.ActualText;
+			textBox.AcceptsReturn = true;
+			textBox.Width = Math.Max(corners[1].X - corners[0].X, 1);
+			textBox.Height = Math.Max(corners[1].Y - corners[0].Y, 1);
+			textBox.FontFamily = new System.Windows.Media.FontFamily(textMark.FontName);
+			textBox.FontSize = Math.Max(ScaleToDpi(textMark.FontSize, (float)System.Windows.Media.VisualTreeHelper.GetDpi(view.Surface).PixelsPerInchY), 1);
+			textBox.Foreground = ToBrush(textMark.TextColor);
+			textBox.Background = ToBrush(textMark.FillColor);
+			textBox.LostFocus += new RoutedEventHandler(OnTextBoxLostFocus);
+			
+			popup = new Popup();
+			popup.PlacementTarget = view.Surface;
+			popup.Placement = PlacementMode.Relative;
+			popup.HorizontalOffset = corners[0].X;
+			popup.VerticalOffset = corners[0].Y;
+			popup.Child = textBox;
+			popup.Closed += new EventHandler(OnPopupClosed);
+			popup.IsOpen = true;
+			textBox.Focus();
+		}
+		
 		/// <summary>
 		/// Closing the popup counts as a final close, so a pending keep-focus request is dropped.
 		/// </summary>

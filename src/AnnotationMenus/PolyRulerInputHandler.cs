@@ -15,6 +15,15 @@ namespace AnnotationMenus
     {
     }
 
+    /// <summary>
+    /// Adds the point as a vertex; one that follows the previous vertex within the tracker's
+    /// throttle interval is dropped.
+    /// </summary>
+    public override void OnPress(double x, double y)
+    {
+      _mouseTracker.AddPoint(x, y, true);
+    }
+
     public override void OnRelease(double x, double y)
     {
     }
@@ -29,7 +38,7 @@ namespace AnnotationMenus
     public override void OnMove(double x, double y)
     {
       OnPress(x, y);
-      _mouseTracker.TrackPosition(x, y);
+      _mouseTracker.SetLastPoint(x, y);
     }
 
     internal override void HandleRefresh(object sender, EventArgs e)

@@ -1,4 +1,6 @@
 using AnnotationCore;
+using ImageGear.ART;
+using ImageGear.Core;
 
 namespace AnnotationViews
 {
@@ -8,5 +10,34 @@ namespace AnnotationViews
     internal class AnnotationPresenter : AnnotationToolBase
     {
         private SelectionOverlay overlay;
+
+        public AnnotationPresenter(MarkControllerRegistrar registrar, ImGearARTPage page) : base(registrar, page)
+        {
+            overlay = new SelectionOverlay(registrar.View.GetMarkStyle());
+        }
+
+        /// <summary>
+        /// Shows the rectangle dragged from the first point to the current one.
+        /// </summary>
+        public override void UpdatePoints(ImGearPoint[] points, bool commit)
+        {
+            overlay.ShowOverlay(_annotator.View, new ImGearPoint[] { points[0], points[points.Length - 1] });
+        }
+
+        /// <summary>
+        /// Hides the overlay and selects the marks that lie inside the dragged rectangle.
+        /// </summary>
+        public override void ApplyPoints(ImGearPoint[] points, bool commit)
+        {
+            overlay.HideOverlay(_annotator.View);
+            IImGearRectangle area = Controller.TransformRectangle(new ImGearRectangle(points[0], points[points.Length - 1]));
+            _annotator.SelectMark(null, false);
+            foreach (ImGearARTMark mark in _page)
+            {
+                ImGearRectangle bounds = mark.Bounds;
+                if (bounds.Left >= area.Left && bounds.Right <= area.Right && bounds.Top >= area.Top && bounds.Bottom <= area.Bottom)
+                    _annotator.SelectMark(mark, true);
+            }
+        }
     }
 }

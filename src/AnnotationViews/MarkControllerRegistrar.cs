@@ -72,6 +72,31 @@ namespace AnnotationViews
             handler.Reset();
         }
 
+        /// <summary>
+        /// Clears the page's selection unless add is set, selects the mark when it is not null and
+        /// invalidates the view.
+        /// </summary>
+        internal void SelectMark(ImGearARTMark mark, bool add)
+        {
+            ImGearARTPage page = view == null ? null : view.GetPageMark();
+            if (page == null)
+                return;
+
+            if (!add)
+                page.SelectMarks(false);
+            if (mark != null)
+                page.MarkSelect(mark, true);
+            view.Invalidate();
+        }
+
+        internal App.Annotation.Controllers.InputHandlerBase Handler
+        {
+            get
+            {
+                return handler;
+            }
+        }
+
         internal IAnnotationView View
         {
             get

@@ -489,10 +489,22 @@ namespace App.Annotation.Controllers
 		/// </summary>
 		private AnnotationViews.MarkControllerRegistrar _context;
 		protected AnnotationViews.PolylineBuilder _mouseTracker;
+
+		protected InputHandlerBase(AnnotationViews.MarkControllerRegistrar context)
+		{
+			_context = context;
+			_mouseTracker = new AnnotationViews.PolylineBuilder();
+		}
+
 		public abstract void OnPress(double x, double y);
 		public abstract void OnRelease(double x, double y);
 		public abstract void OnDrag(double x, double y);
 		public abstract void OnMove(double x, double y);
+
+		/// <summary>
+		/// A double click ends a mark that waits for one; handlers that make no marks ignore it.
+		/// </summary>
+		public virtual void OnDoubleClick(double x, double y) { }
 		
 		internal abstract void HandleRefresh(object sender, EventArgs e);
 

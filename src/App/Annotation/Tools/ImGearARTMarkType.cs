@@ -19,6 +19,57 @@ namespace App.Annotation.Tools
 		}
 
 		/// <summary>
+		/// Moves the selected marks by the drag when it starts inside the selection: box marks
+		/// through their controller's bounds, point marks handle by handle.
+		/// </summary>
+		public override void ApplyPoints(ImGearPoint[] points, bool isComplete)
+		{
+			if (!Contains(points[0]))
+				return;
+
+			ImGearPoint start = (ImGearPoint)Controller.ႤႭႰ(points[0]);
+			ImGearPoint end = (ImGearPoint)Controller.ႤႭႰ(points[points.Length - 1]);
+			int dx = end.X - start.X;
+			int dy = end.Y - start.Y;
+			foreach (ImGearARTMark oMark in _page)
+			{
+				if (!_page.MarkIsSelected(oMark))
+					continue;
+
+				ImageGear.Windows.Controls.ImGearAnnotatorMarkController oController = ImageGear.Windows.Controls.ImGearAnnotatorMarkController.GetCustomController(oMark.GetType().Name);
+				if (oController is ImageGear.Windows.Controls.ImGearAnnotatorRectangleController)
+				{
+					Rectangle oBounds = oMark.Bounds;
+					((ImageGear.Windows.Controls.ImGearAnnotatorRectangleController)oController).UpdateBounds(oMark, new Rectangle(oBounds.Left + dx, oBounds.Top + dy, oBounds.Right + dx, oBounds.Bottom + dy));
+				}
+				else if (oMark is ImGearARTSelection)
+				{
+					ImGearARTSelection oSelection = (ImGearARTSelection)oMark;
+					for (int i = 0; i < oSelection.SelectionPoints.Count; i++)
+					{
+						ImGearPoint oPoint = oSelection.SelectionPoints[i];
+						ImageGear.Windows.Controls.ImGearAnnotatorMarkControllerData oData = new ImageGear.Windows.Controls.ImGearAnnotatorMarkControllerData();
+						oData.PointId = i;
+						oController.Resize(oMark, new ImGearPoint(oPoint.X + dx, oPoint.Y + dy), oData);
+					}
+				}
+			}
+			_annotator.View.Invalidate();
+		}
+
+		/// <summary>
+		/// Whether a view point lies inside the bounds of the selected marks.
+		/// </summary>
+		internal bool Contains(ImGearPoint point)
+		{
+			IImGearRectangle oBounds = GetSelectionBounds();
+			if (oBounds == null)
+				return false;
+			IImGearPoint oPoint = Controller.ႤႭႰ(point);
+			return oPoint.X >= oBounds.Left && oPoint.X <= oBounds.Right && oPoint.Y >= oBounds.Top && oPoint.Y <= oBounds.Bottom;
+		}
+
+		/// <summary>
 		/// Gets selection boundaries for current mark.
 		/// </summary>
 		/// <returns>Selection boundaries for current mark.</returns>

@@ -586,12 +586,12 @@ class MeasurementUnitMap : Dictionary<String, ImGearARTMeasurementUnit>
     {
         Add(ShapeStrings.DecodeString(350159603), ImGearARTMeasurementUnit.Pixel);
         Add(ControllerStrings.DecodeString(350159590), ImGearARTMeasurementUnit.Inch);
-        Add(StringDecoder.Decode(350159610), ImGearARTMeasurementUnit.Foot);
+        Add(ShapeStrings.DecodeString(350159610), ImGearARTMeasurementUnit.Foot);
         Add(AnnotatorStrings.DecodeString(350159610), ImGearARTMeasurementUnit.Yard);
         Add(StringResolver.GetString(350159591), ImGearARTMeasurementUnit.Mile);
         Add(ShapeStrings.DecodeString(350159602), ImGearARTMeasurementUnit.Micrometer);
         Add(ControllerStrings.DecodeString(350159609), ImGearARTMeasurementUnit.Millimeter);
-        Add(StringDecoder.Decode(350159613), ImGearARTMeasurementUnit.Centimeter);
+        Add(ShapeStrings.DecodeString(350159613), ImGearARTMeasurementUnit.Centimeter);
         Add(AnnotatorStrings.DecodeString(350159613), ImGearARTMeasurementUnit.Decimeter);
         Add(StringResolver.GetString(350159590), ImGearARTMeasurementUnit.Meter);
         Add(ShapeStrings.DecodeString(350159605), ImGearARTMeasurementUnit.Dekameter);

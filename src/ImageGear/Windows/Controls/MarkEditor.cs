@@ -164,6 +164,26 @@ namespace ImageGear.Windows.Controls
       }
     }
 
+    void PropertyGrid_Loaded(object sender, RoutedEventArgs e)
+    {
+      myIsLoaded = true;
+      // A Component set before loading only got flagged; its rows are built now.
+      OnComponentSelectionChanged(this, new DependencyPropertyChangedEventArgs(SelectedObjectProperty, null, this.Component));
+    }
+
+    void UpdateWrapper()
+    {
+      if (myMarkWrapper != null)
+        myMarkWrapper.PropertyChanged -= this.MarkWrapper_PropertyChanged;
+
+      myMarkWrapper = this.Mark == null ? null : ArtMarkPropertyWrapperFactory.GetWrapper(this.Mark, this.PageResolution);
+
+      if (myMarkWrapper != null)
+        myMarkWrapper.PropertyChanged += this.MarkWrapper_PropertyChanged;
+
+      this.Component = myMarkWrapper;
+    }
+
     static List<PropertyItem> GetProperties(object selectedItem)
     {
       if (selectedItem == null)
@@ -384,6 +404,43 @@ namespace ImageGear.Windows.Controls
       this.propertyGrid.Children.Add(element);
       Grid.SetRow(element, rowCount);
       Grid.SetColumn(element, 2);
+    }
+
+    static FrameworkElement CreateMargin(string tag)
+    {
+      return new Border() { Background = new SolidColorBrush(MyCategoryBackgoundColor), Tag = tag };
+    }
+
+    static FrameworkElement CreateLabelCell(PropertyGridLabel label, string tag)
+    {
+      var cell = new Border() { Tag = tag, Child = label };
+      cell.BorderBrush = new SolidColorBrush(MyCategoryBackgoundColor);
+      cell.BorderThickness = new Thickness(0, 0, 1, 1);
+      return cell;
+    }
+
+    static FrameworkElement CreateEditorCell(ValueEditorBase editor, string tag)
+    {
+      var cell = new Border() { Tag = tag, Child = editor };
+      cell.BorderBrush = new SolidColorBrush(MyCategoryBackgoundColor);
+      cell.BorderThickness = new Thickness(0, 0, 0, 1);
+      return cell;
+    }
+
+    static FrameworkElement CreateCategoryPanel(string category, FrameworkElement hideIcon, FrameworkElement showIcon)
+    {
+      // The icons find the category through their parent panel's Tag, hide icon first. The outer
+      // border has no Tag, so hiding the group leaves its header in place.
+      var panel = new StackPanel() { Tag = category, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(3, 0, 3, 0) };
+      panel.Children.Add(hideIcon);
+      panel.Children.Add(showIcon);
+      return new Border() { Background = new SolidColorBrush(MyCategoryBackgoundColor), Child = panel };
+    }
+
+    static FrameworkElement CreateCategory(string category)
+    {
+      var text = new TextBlock() { Text = category, FontWeight = FontWeights.Bold, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(5, 0, 0, 0) };
+      return new Border() { Background = new SolidColorBrush(MyCategoryBackgoundColor), Child = text };
     }
 
     void Editor_CreateRichTextBox(int inRowCount)

@@ -27,7 +27,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
       {
          this.mark = (ImGearARTPolyRuler)mark;
          untypedMark = mark;
-         MarkTypeName = StringDecoder.Decode(350159594);
+         MarkTypeName = ShapeStrings.DecodeString(350159594);
          resolution = res;
          measurementUnits = new MeasurementUnitMap();
       }

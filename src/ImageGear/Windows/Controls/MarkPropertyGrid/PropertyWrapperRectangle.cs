@@ -14,6 +14,21 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
    class PropertyWrapperRectangle : ArtMarkPropertyWrapper
    {
       ImGearARTRectangle mark;
+
+      /// <summary>
+      /// The cast throws if the mark is not a rectangle.
+      /// </summary>
+      public PropertyWrapperRectangle(ImGearARTMark mark, IImGearResolution res)
+      {
+         resolution = res;
+         untypedMark = mark;
+         this.mark = (ImGearARTRectangle)mark;
+         MarkTypeName = "Rectangle";
+         // A mark without a border gets a default black, 1-wide, solid one to edit.
+         border = this.mark.Border;
+         if (border == null) border = new ImGearARTBorder(new ImGearRGBQuad(0, 0, 0), 1, ImGearARTPenStyle.Solid);
+      }
+
       [Category("Border")]
       [DisplayName("Color")]
       public Color BorderColor 

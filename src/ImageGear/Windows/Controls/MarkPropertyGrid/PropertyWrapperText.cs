@@ -20,6 +20,26 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
         private ImGearARTCallout callout;
         private ImGearARTBorder calloutborder;
 
+        /// <summary>
+        /// The cast throws if the mark is not a text mark. Parts the mark lacks get defaults, so
+        /// their settings can be edited before they are shown.
+        /// </summary>
+        public PropertyWrapperText(ImGearARTMark mark, IImGearResolution res)
+        {
+            resolution = res;
+            untypedMark = mark;
+            this.mark = (ImGearARTText)mark;
+            MarkTypeName = "Text";
+            border = this.mark.Border;
+            if (border == null) border = new ImGearARTBorder(new ImGearRGBQuad(0, 0, 0), 1, ImGearARTPenStyle.Solid);
+            pin = this.mark.Pin;
+            if (pin == null) pin = new ImGearARTPin(new ImGearRGBQuad(0, 0, 0));
+            callout = this.mark.Callout;
+            if (callout == null) callout = new ImGearARTCallout();
+            calloutborder = callout.Line;
+            if (calloutborder == null) calloutborder = new ImGearARTBorder(new ImGearRGBQuad(0, 0, 0), 1, ImGearARTPenStyle.Solid);
+        }
+
         #region General
 
         [DisplayName("Visibility"), Category("General")]
@@ -403,10 +423,10 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
         [Category("Pin"), DisplayName("Alignment")]
         public ArtMarkPropertyWrapper.ReadableImGearARTPinAlignment PinAlignment
         {
-            get { return pin.Alignment; }
+            get { return (ArtMarkPropertyWrapper.ReadableImGearARTPinAlignment)pin.Alignment; }
             set
             {
-                pin.Alignment = value;
+                pin.Alignment = (ImGearARTPinAlignment)value;
                 // Pin edits reach the mark only while a pin is shown. PinVisibility assigns the
                 // kept pin, carrying earlier edits with it.
                 if (mark.Pin != null)

@@ -1,0 +1,35 @@
+using System.Windows;
+using System.Windows.Controls;
+using ImageGear.ART;
+using ImageGear.Core;
+using ImageGear.Display;
+
+namespace Example
+{
+    public partial class MainWindow : Window
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            ImGearPage page = new ImGearPage();
+            annotator.Page = page;
+            annotator.PageDisplay = new ImGearPresentationPageDisplay(page);
+
+            // The mark types that the annotator has a factory for.
+            markTypes.ItemsSource = new ImGearARTMarkType[]
+            {
+                ImGearARTMarkType.ImtArtRectangle, ImGearARTMarkType.ImtArtEllipse, ImGearARTMarkType.ImtArtText,
+                ImGearARTMarkType.ImtArtLine, ImGearARTMarkType.ImtArtPolyline, ImGearARTMarkType.ImtArtChain,
+                ImGearARTMarkType.ImtArtPolygon, ImGearARTMarkType.ImtArtCurve, ImGearARTMarkType.ImtArtPoint,
+                ImGearARTMarkType.ImtArtImage, ImGearARTMarkType.ImtArtRuler, ImGearARTMarkType.ImtArtPolyRuler,
+                ImGearARTMarkType.ImtArtProtractor
+            };
+        }
+
+        private void OnMarkTypeSelected(object sender, SelectionChangedEventArgs e)
+        {
+            annotator.MarkType = (ImGearARTMarkType)markTypes.SelectedItem;
+        }
+    }
+}

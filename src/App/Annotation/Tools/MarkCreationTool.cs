@@ -1,0 +1,126 @@
+using System;
+using System.Windows.Media;
+using ImageGear.ART;
+using ImageGear.Core;
+using ImageGear.Windows.Controls;
+using AnnotationViews;
+
+namespace App.Annotation.Tools
+{
+	internal partial class MarkCreationTool
+	{
+		/// <summary>
+		/// Starts a mark of the given type from the view's factory, with the controller registered
+		/// for the mark's type name and a preview in the view's stroke colour.
+		/// </summary>
+		public MarkCreationTool(MarkControllerRegistrar registrar, ImGearARTPage page, ImGearARTMarkType markType) : base(registrar, page)
+		{
+			_markType = markType;
+			_mark = NewMark(registrar.View, markType);
+			_controller = ImGearAnnotatorMarkController.GetCustomController(_mark.GetType().Name);
+			_createData = new ImGearAnnotatorCreateMarkData(false);
+
+			ImGearARTText text = _mark as ImGearARTText;
+			if (text != null)
+			{
+				text.FontName = DefaultFontName;
+				text.FontSize = DefaultFontSize;
+				text.FontStyleART = DefaultFontStyle;
+			}
+
+			Color color = registrar.View.GetStrokeColor();
+			color.A = registrar.View.GetAlpha();
+			// Marker of 8 pixels; a polyline preview closes when its ends come within 5 pixels.
+			_renderer = new AnnotationCore.MarkRenderer(markType, color, 8f, true, 5);
+		}
+
+		/// <summary>
+		/// A new mark from the view's factory for the type, or null when the type has none.
+		/// </summary>
+		internal static ImGearARTMark NewMark(IAnnotationView view, ImGearARTMarkType markType)
+		{
+			switch (markType)
+			{
+				case ImGearARTMarkType.ImtArtText: return view.GetTextMark();
+				case ImGearARTMarkType.ImtArtRectangle: return view.GetRectangleMark();
+				case ImGearARTMarkType.ImtArtEllipse: return view.GetEllipseMark();
+				case ImGearARTMarkType.ImtArtLine: return view.GetLineMark();
+				case ImGearARTMarkType.ImtArtPolygon: return view.GetPolygonMark();
+				case ImGearARTMarkType.ImtArtPolyline: return view.GetPolylineMark();
+				case ImGearARTMarkType.ImtArtPolyRuler: return view.GetPolyRulerMark();
+				case ImGearARTMarkType.ImtArtPoint: return view.GetPointMark();
+				case ImGearARTMarkType.ImtArtCurve: return view.GetCurveMark();
+				case ImGearARTMarkType.ImtArtChain: return view.GetChainMark();
+				case ImGearARTMarkType.ImtArtImage: return view.GetImageMark();
+				case ImGearARTMarkType.ImtArtRuler: return view.GetRulerMark();
+				case ImGearARTMarkType.ImtArtProtractor: return view.GetProtractorMark();
+				default: return null;
+			}
+		}
+
+		public override void UpdatePoints(ImGearPoint[] points, bool commit)
+		{
+			ImGearPoint[] input = GetInputPoints(points);
+			if (input != null && Draft(input) != null)
+				_renderer.Attach(_annotator.View, input);
+		}
+
+		/// <summary>
+		/// Updates the draft and creates the mark once the controller accepts the points; poly
+		/// marks wait for the commit of a double click.
+		/// </summary>
+		public override void ApplyPoints(ImGearPoint[] points, bool commit)
+		{
+			ImGearPoint[] input = GetInputPoints(points);
+			if (input == null)
+				return;
+
+			ImGearPoint[] pagePoints = Draft(input);
+			if (pagePoints == null || !CanCreate(pagePoints, commit))
+				return;
+
+			ImGearMarkCreatingEventArgs e = new ImGearMarkCreatingEventArgs(_controller.CreateMark(_mark, pagePoints, _createData));
+			_annotator.View.RaiseMarkCreating(ref e);
+			RemovePreview();
+			if (e.Cancel)
+				return;
+
+			_page.AddMark(e.Mark);
+			if (MarkCreated != null)
+				MarkCreated(this, new MarkEventArgs(e.Mark));
+			_annotator.View.Invalidate();
+		}
+
+		internal void RemovePreview()
+		{
+			_renderer.Detach(_annotator.View);
+		}
+
+		/// <summary>
+		/// Rectangle-like marks span the first point and the current one, so a press without a
+		/// move gives nothing to draw yet.
+		/// </summary>
+		private ImGearPoint[] GetInputPoints(ImGearPoint[] points)
+		{
+			if (!(_controller is ImGearAnnotatorRectangleController))
+				return points;
+			if (AreAllPointsEqual(points))
+				return null;
+			return new ImGearPoint[] { points[0], points[points.Length - 1] };
+		}
+
+		/// <summary>
+		/// Lets the controller draw the mark through the page points; returns them, or null when
+		/// the controller makes no such mark interactively.
+		/// </summary>
+		private ImGearPoint[] Draft(ImGearPoint[] points)
+		{
+			ImGearPoint[] pagePoints = Array.ConvertAll(points, point => (ImGearPoint)Controller.ႤႭႰ(point));
+			ImGearARTMark draft = _controller.DrawInProgressMark(_mark, pagePoints, null, _createData);
+			if (draft == null)
+				return null;
+			_mark = draft;
+			return pagePoints;
+		}
+	}
+}
