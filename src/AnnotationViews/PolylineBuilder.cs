@@ -234,22 +234,22 @@ namespace AnnotationViews
                     if ((int)kind == AlternatePolylineKind || (int)kind == PolylineKind)
                     {
                         int count = ((ImGearARTPolyline)mark).NumberOfPoints;
-                        ((ImGearARTPolyline)mark).RemovePoints(index, count - index);
+                        ((ImGearARTPolyline)mark).RemovePoints(index + 1, count - index - 1);
                     }
                     else if ((int)kind == PolygonKind)
                     {
                         int count = ((ImGearARTPolygon)mark).NumberOfPoints;
-                        ((ImGearARTPolygon)mark).RemovePoints(index, count - index);
+                        ((ImGearARTPolygon)mark).RemovePoints(index + 1, count - index - 1);
                     }
                     else if ((int)kind == CurveKind)
                     {
                         int count = ((ImGearARTCurve)mark).NumberOfPoints;
-                        ((ImGearARTCurve)mark).RemovePoints(index, count - index);
+                        ((ImGearARTCurve)mark).RemovePoints(index + 1, count - index - 1);
                     }
                     else if ((int)kind == PolyRulerKind)
                     {
                         int count = ((ImGearARTPolyRuler)mark).NumberOfPoints;
-                        ((ImGearARTPolyRuler)mark).RemovePoints(index, count - index);
+                        ((ImGearARTPolyRuler)mark).RemovePoints(index + 1, count - index - 1);
                     }
                 }
 

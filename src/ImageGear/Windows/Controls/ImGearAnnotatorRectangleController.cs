@@ -145,9 +145,12 @@ namespace ImageGear.Windows.Controls
                                 // width. For example, a centre at 100 and the cursor at 130 give a
                                 // width of 60.
                                 rect.Right = Math.Abs(oppositePoint.X - initialCentralPointX) * 2 + rect.Left;
-                                // This re-centres the span on the initial centre. It relies on
-                                // Right being set first, so Width already holds the new size.
-                                rect.Left = initialCentralPointX - (int)Math.Round(rect.Width / 2.0);
+                                // This re-centres the span on the initial centre, moving both
+                                // edges by the same amount. It relies on Right being set first,
+                                // so Width already holds the new size.
+                                int shiftX = initialCentralPointX - (int)Math.Round(rect.Width / 2.0) - rect.Left;
+                                rect.Left += shiftX;
+                                rect.Right += shiftX;
                                 break;
                             case ImGearResizeType.North:
                             case ImGearResizeType.South:
@@ -155,7 +158,9 @@ namespace ImageGear.Windows.Controls
                                                                markControllerData.InitialMarkRectangle.Height / 2.0);
 
                                 rect.Bottom = Math.Abs(oppositePoint.Y - initialCentralPointY) * 2 + rect.Top;
-                                rect.Top = initialCentralPointY - (int)Math.Round(rect.Height / 2.0);
+                                int shiftY = initialCentralPointY - (int)Math.Round(rect.Height / 2.0) - rect.Top;
+                                rect.Top += shiftY;
+                                rect.Bottom += shiftY;
                                 break;
                         }
 
