@@ -16,10 +16,11 @@ namespace Example
             annotator.Page = page;
             annotator.PageDisplay = new ImGearPresentationPageDisplay(page);
 
-            // The mark types that the annotator has a factory for.
+            // The mark types that the annotator has a factory for; ImtArtNone selects, moves and
+            // resizes marks instead.
             markTypes.ItemsSource = new ImGearARTMarkType[]
             {
-                ImGearARTMarkType.ImtArtRectangle, ImGearARTMarkType.ImtArtEllipse, ImGearARTMarkType.ImtArtText,
+                ImGearARTMarkType.ImtArtNone, ImGearARTMarkType.ImtArtRectangle, ImGearARTMarkType.ImtArtEllipse, ImGearARTMarkType.ImtArtText,
                 ImGearARTMarkType.ImtArtLine, ImGearARTMarkType.ImtArtPolyline, ImGearARTMarkType.ImtArtChain,
                 ImGearARTMarkType.ImtArtPolygon, ImGearARTMarkType.ImtArtCurve, ImGearARTMarkType.ImtArtPoint,
                 ImGearARTMarkType.ImtArtImage, ImGearARTMarkType.ImtArtRuler, ImGearARTMarkType.ImtArtPolyRuler,
