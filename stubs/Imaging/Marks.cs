@@ -217,7 +217,30 @@ namespace ImageGear.ART
         }
     }
 
-    public class ImGearARTPolyline : ImGearARTSelection, IImGearARTPolyline
+    /// <summary>
+    /// A mark made of any number of points.
+    /// </summary>
+    public abstract class ImGearARTPolyMark : ImGearARTSelection
+    {
+        public int NumberOfPoints { get { return points.Count; } }
+
+        public void SetPoint(int index, ImGearPoint point)
+        {
+            points[index] = point;
+        }
+
+        public void AddPoint(ImGearPoint point)
+        {
+            points.Add(point);
+        }
+
+        public void RemovePoints(int index, int count)
+        {
+            points.RemoveRange(index, count);
+        }
+    }
+
+    public class ImGearARTPolyline : ImGearARTPolyMark, IImGearARTPolyline
     {
         public ImGearARTPolyline()
         {
@@ -227,7 +250,6 @@ namespace ImageGear.ART
             HeadFillColor = new ImGearRGBQuad(0, 0, 0);
         }
 
-        public int NumberOfPoints { get { return points.Count; } }
         public int Width { get; set; }
         public ImGearARTPenStyle Style { get; set; }
         public bool IsClosed { get; set; }
@@ -243,21 +265,6 @@ namespace ImageGear.ART
         public override ImGearARTMarkKinds Type { get { return ImGearARTMarkKinds.POLYLINE; } }
         internal override bool IsClosedShape { get { return IsClosed; } }
 
-        public void SetPoint(int index, ImGearPoint point)
-        {
-            points[index] = point;
-        }
-
-        public void AddPoint(ImGearPoint point)
-        {
-            points.Add(point);
-        }
-
-        public void RemovePoints(int index, int count)
-        {
-            points.RemoveRange(index, count);
-        }
-
         internal override ImGearARTMark Copy()
         {
             ImGearARTPolyline copy = (ImGearARTPolyline)base.Copy();
@@ -267,7 +274,7 @@ namespace ImageGear.ART
         }
     }
 
-    public class ImGearARTPolygon : ImGearARTSelection, IImGearARTPolygon
+    public class ImGearARTPolygon : ImGearARTPolyMark, IImGearARTPolygon
     {
         public ImGearARTPolygon()
         {
@@ -275,27 +282,11 @@ namespace ImageGear.ART
             FillColor = new ImGearRGBQuad(255, 255, 255);
         }
 
-        public int NumberOfPoints { get { return points.Count; } }
         public ImGearARTBorder Border { get; set; }
         public ImGearRGBQuad FillColor { get; set; }
         public int Opacity { get; set; }
         public override ImGearARTMarkKinds Type { get { return ImGearARTMarkKinds.POLYGON; } }
         internal override bool IsClosedShape { get { return true; } }
-
-        public void SetPoint(int index, ImGearPoint point)
-        {
-            points[index] = point;
-        }
-
-        public void AddPoint(ImGearPoint point)
-        {
-            points.Add(point);
-        }
-
-        public void RemovePoints(int index, int count)
-        {
-            points.RemoveRange(index, count);
-        }
 
         internal override ImGearARTMark Copy()
         {
@@ -309,7 +300,7 @@ namespace ImageGear.ART
     /// <summary>
     /// A ruler along a path of points; Statistics measures the path.
     /// </summary>
-    public class ImGearARTPolyRuler : ImGearARTSelection, IImGearARTPolyRuler
+    public class ImGearARTPolyRuler : ImGearARTPolyMark, IImGearARTPolyRuler
     {
         public ImGearARTPolyRuler()
         {
@@ -321,7 +312,6 @@ namespace ImageGear.ART
             FontSize = 12;
         }
 
-        public int NumberOfPoints { get { return points.Count; } }
         public int Width { get; set; }
         public ImGearARTPenStyle Style { get; set; }
         public int Precision { get; set; }
@@ -335,21 +325,6 @@ namespace ImageGear.ART
         public ImGearARTFontStyles FontStyleART { get; set; }
         public override ImGearARTMarkKinds Type { get { return ImGearARTMarkKinds.POLYRULER; } }
 
-        public void SetPoint(int index, ImGearPoint point)
-        {
-            points[index] = point;
-        }
-
-        public void AddPoint(ImGearPoint point)
-        {
-            points.Add(point);
-        }
-
-        public void RemovePoints(int index, int count)
-        {
-            points.RemoveRange(index, count);
-        }
-
         internal override ImGearARTMark Copy()
         {
             ImGearARTPolyRuler copy = (ImGearARTPolyRuler)base.Copy();
@@ -362,7 +337,7 @@ namespace ImageGear.ART
     /// A cardinal spline of the given Tension through its points. Statistics measures the path
     /// through the points, not the spline.
     /// </summary>
-    public class ImGearARTCurve : ImGearARTSelection, IImGearARTCurve
+    public class ImGearARTCurve : ImGearARTPolyMark, IImGearARTCurve
     {
         public ImGearARTCurve()
         {
@@ -372,28 +347,12 @@ namespace ImageGear.ART
             Tension = 0.5f;
         }
 
-        public int NumberOfPoints { get { return points.Count; } }
         public int Width { get; set; }
         public ImGearARTPenStyle Style { get; set; }
         public int Opacity { get; set; }
         public ImGearRGBQuad Color { get; set; }
         public float Tension { get; set; }
         public override ImGearARTMarkKinds Type { get { return ImGearARTMarkKinds.CURVE; } }
-
-        public void SetPoint(int index, ImGearPoint point)
-        {
-            points[index] = point;
-        }
-
-        public void AddPoint(ImGearPoint point)
-        {
-            points.Add(point);
-        }
-
-        public void RemovePoints(int index, int count)
-        {
-            points.RemoveRange(index, count);
-        }
 
         internal override ImGearARTMark Copy()
         {

@@ -236,19 +236,11 @@ namespace Annotation.Tests
         {
             ImGearAnnotatorMarkControllerData data = new ImGearAnnotatorMarkControllerData();
             data.PointId = 1;
-            ImGearARTPolyline polyline = new ImGearARTPolyline();
-            ImGearARTPolygon polygon = new ImGearARTPolygon();
-            ImGearARTPolyRuler polyRuler = new ImGearARTPolyRuler();
-            ImGearARTCurve curve = new ImGearARTCurve();
-            foreach (ImGearPoint point in Points(0, 0, 5, 5, 9, 0))
+            foreach (ImGearARTPolyMark mark in new ImGearARTPolyMark[] { new ImGearARTPolyline(), new ImGearARTPolygon(), new ImGearARTPolyRuler(), new ImGearARTCurve() })
             {
-                polyline.AddPoint(point);
-                polygon.AddPoint(point);
-                polyRuler.AddPoint(point);
-                curve.AddPoint(point);
-            }
-            foreach (ImGearARTSelection mark in new ImGearARTSelection[] { polyline, polygon, polyRuler, curve })
-            {
+                foreach (ImGearPoint point in Points(0, 0, 5, 5, 9, 0))
+                    mark.AddPoint(point);
+
                 For(mark).Resize(mark, new ImGearPoint(7, 8), data);
 
                 Assert.Equal(new[] { 0, 0, 7, 8, 9, 0 }, Flat(mark));
