@@ -5,7 +5,21 @@ using ImageGear.Core;
 
 namespace ImageGear.ART
 {
-    public class ImGearARTRectangle : ImGearARTMark, IImGearARTRectangle
+    /// <summary>
+    /// A mark that fills the box at X, Y of Width by Height.
+    /// </summary>
+    public abstract class ImGearARTBoxMark : ImGearARTMark
+    {
+        public int X { get; set; }
+        public int Y { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
+        public override ImGearRectangle Bounds { get { return new ImGearRectangle(X, Y, X + Width, Y + Height); } }
+        internal override ImGearPoint[] Outline { get { return Corners(X, Y, Width, Height); } }
+        internal override bool IsClosedShape { get { return true; } }
+    }
+
+    public class ImGearARTRectangle : ImGearARTBoxMark, IImGearARTRectangle
     {
         public ImGearARTRectangle()
         {
@@ -13,17 +27,10 @@ namespace ImageGear.ART
             FillColor = new ImGearRGBQuad(255, 255, 255);
         }
 
-        public int X { get; set; }
-        public int Y { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
         public ImGearARTBorder Border { get; set; }
         public ImGearRGBQuad FillColor { get; set; }
         public int Opacity { get; set; }
-        public override ImGearRectangle Bounds { get { return new ImGearRectangle(X, Y, X + Width, Y + Height); } }
         public override ImGearARTMarkKinds Type { get { return ImGearARTMarkKinds.RECTANGLE; } }
-        internal override ImGearPoint[] Outline { get { return Corners(X, Y, Width, Height); } }
-        internal override bool IsClosedShape { get { return true; } }
 
         internal override ImGearARTMark Copy()
         {
@@ -34,7 +41,7 @@ namespace ImageGear.ART
         }
     }
 
-    public class ImGearARTEllipse : ImGearARTMark, IImGearARTEllipse
+    public class ImGearARTEllipse : ImGearARTBoxMark, IImGearARTEllipse
     {
         public ImGearARTEllipse()
         {
@@ -42,17 +49,10 @@ namespace ImageGear.ART
             FillColor = new ImGearRGBQuad(255, 255, 255);
         }
 
-        public int X { get; set; }
-        public int Y { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
         public ImGearARTBorder Border { get; set; }
         public ImGearRGBQuad FillColor { get; set; }
         public int Opacity { get; set; }
-        public override ImGearRectangle Bounds { get { return new ImGearRectangle(X, Y, X + Width, Y + Height); } }
         public override ImGearARTMarkKinds Type { get { return ImGearARTMarkKinds.ELLIPSE; } }
-        internal override ImGearPoint[] Outline { get { return Corners(X, Y, Width, Height); } }
-        internal override bool IsClosedShape { get { return true; } }
 
         internal override double MeasureArea(double sx, double sy)
         {
@@ -79,17 +79,13 @@ namespace ImageGear.ART
     /// <summary>
     /// A picture given by a loaded Page or by a FileName reference. Copies share the Page.
     /// </summary>
-    public class ImGearARTImage : ImGearARTMark
+    public class ImGearARTImage : ImGearARTBoxMark
     {
         public ImGearARTImage()
         {
             AspectRatio = 1;
         }
 
-        public int X { get; set; }
-        public int Y { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
         public ImGearOrientationModes Orientation { get; set; }
         public ImGearFitModes FitMode { get; set; }
         public ImGearAlignmentHModes AlignmentH { get; set; }
@@ -97,13 +93,10 @@ namespace ImageGear.ART
         public string FileName { get; set; }
         public ImGearPage Page { get; set; }
         public double AspectRatio { get; set; }
-        public override ImGearRectangle Bounds { get { return new ImGearRectangle(X, Y, X + Width, Y + Height); } }
         public override ImGearARTMarkKinds Type { get { return ImGearARTMarkKinds.IMAGE; } }
-        internal override ImGearPoint[] Outline { get { return Corners(X, Y, Width, Height); } }
-        internal override bool IsClosedShape { get { return true; } }
     }
 
-    public class ImGearARTText : ImGearARTMark, IImGearARTText
+    public class ImGearARTText : ImGearARTBoxMark, IImGearARTText
     {
         public ImGearARTText()
         {
@@ -117,10 +110,6 @@ namespace ImageGear.ART
             FontSize = 12;
         }
 
-        public int X { get; set; }
-        public int Y { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
 
         /// <summary>
         /// The text itself, or with TextType File the name of the file that holds it.
@@ -164,10 +153,7 @@ namespace ImageGear.ART
         public string FontName { get; set; }
         public float FontSize { get; set; }
         public ImGearARTFontStyles FontStyleART { get; set; }
-        public override ImGearRectangle Bounds { get { return new ImGearRectangle(X, Y, X + Width, Y + Height); } }
         public override ImGearARTMarkKinds Type { get { return ImGearARTMarkKinds.TEXT; } }
-        internal override ImGearPoint[] Outline { get { return Corners(X, Y, Width, Height); } }
-        internal override bool IsClosedShape { get { return true; } }
 
         internal override ImGearARTMark Copy()
         {
