@@ -30,7 +30,8 @@ namespace Example
 
         private void OnMarkTypeSelected(object sender, SelectionChangedEventArgs e)
         {
-            annotator.MarkType = (ImGearARTMarkType)markTypes.SelectedItem;
+            // With no item picked (Ctrl+click deselects), marks are selected instead of drawn.
+            annotator.MarkType = markTypes.SelectedItem == null ? ImGearARTMarkType.ImtArtNone : (ImGearARTMarkType)markTypes.SelectedItem;
         }
     }
 }

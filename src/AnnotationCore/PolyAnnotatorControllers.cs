@@ -23,6 +23,22 @@ namespace AnnotationCore
 			ImGearARTPolyline polyline = mark as ImGearARTPolyline;
 			polyline.SetPoint(resizeData.PointId, point);
 		}
+
+		// Grows the draft by one point a call and otherwise tracks the last two input points, as
+		// the polygon does.
+		public override ImGearARTMark DrawInProgressMark(ImGearARTMark mark, IEnumerable<ImGearPoint> points, ImGearARTPresentationState presentationState, ImGearAnnotatorCreateMarkData createMarkData)
+		{
+			ImGearPoint[] pts = ImGearAnnotatorMarkController.ToPointArray(points);
+			ImGearARTPolyline polyline = mark as ImGearARTPolyline;
+			if (polyline.NumberOfPoints < pts.Length)
+				polyline.AddPoint(pts[pts.Length - 1]);
+			else
+			{
+				polyline.SetPoint(polyline.NumberOfPoints - 2, pts[pts.Length - 2]);
+				polyline.SetPoint(polyline.NumberOfPoints - 1, pts[pts.Length - 1]);
+			}
+			return polyline;
+		}
 		
 		public override IImGearMarkEditorWindow GetPropertiesWindow()
 		{
@@ -64,6 +80,16 @@ namespace AnnotationCore
 				ruler.EndPoint = point;
 		}
 
+		// The draft spans the first and the last input point.
+		public override ImGearARTMark DrawInProgressMark(ImGearARTMark mark, IEnumerable<ImGearPoint> points, ImGearARTPresentationState presentationState, ImGearAnnotatorCreateMarkData createMarkData)
+		{
+			ImGearPoint[] pts = ImGearAnnotatorMarkController.ToPointArray(points);
+			ImGearARTRuler ruler = mark as ImGearARTRuler;
+			ruler.StartPoint = pts[0];
+			ruler.EndPoint = pts[pts.Length - 1];
+			return ruler;
+		}
+
 		public override IImGearMarkEditorWindow GetPropertiesWindow()
 		{
 			return new MarkEditorWindow();
@@ -97,6 +123,18 @@ namespace AnnotationCore
 				protractor.HeadPoint = point;
 			else if (resizeData.PointId == 2)
 				protractor.EndPoint = point;
+		}
+
+		// The first input point is the start, the second the head and the last the end; a single
+		// point is all three.
+		public override ImGearARTMark DrawInProgressMark(ImGearARTMark mark, IEnumerable<ImGearPoint> points, ImGearARTPresentationState presentationState, ImGearAnnotatorCreateMarkData createMarkData)
+		{
+			ImGearPoint[] pts = ImGearAnnotatorMarkController.ToPointArray(points);
+			ImGearARTProtractor protractor = mark as ImGearARTProtractor;
+			protractor.StartPoint = pts[0];
+			protractor.HeadPoint = pts[Math.Min(1, pts.Length - 1)];
+			protractor.EndPoint = pts[pts.Length - 1];
+			return protractor;
 		}
 
 		public override IImGearMarkEditorWindow GetPropertiesWindow()

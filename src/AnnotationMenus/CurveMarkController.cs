@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ImageGear.Core;
 using ImageGear.ART;
 using ImageGear.Windows.Controls;
@@ -18,6 +19,24 @@ namespace AnnotationMenus
     {
       ImGearARTCurve curve = mark as ImGearARTCurve;
       curve.SetPoint(resizeData.PointId, point);
+    }
+
+    /// <summary>
+    /// Grows the draft by one point a call and otherwise tracks the last two input points, as the
+    /// polygon does.
+    /// </summary>
+    public override ImGearARTMark DrawInProgressMark(ImGearARTMark mark, IEnumerable<ImGearPoint> points, ImGearARTPresentationState presentationState, ImGearAnnotatorCreateMarkData createMarkData)
+    {
+      ImGearPoint[] pts = ImGearAnnotatorMarkController.ToPointArray(points);
+      ImGearARTCurve curve = mark as ImGearARTCurve;
+      if (curve.NumberOfPoints < pts.Length)
+        curve.AddPoint(pts[pts.Length - 1]);
+      else
+      {
+        curve.SetPoint(curve.NumberOfPoints - 2, pts[pts.Length - 2]);
+        curve.SetPoint(curve.NumberOfPoints - 1, pts[pts.Length - 1]);
+      }
+      return curve;
     }
 
     public override IImGearMarkEditorWindow GetPropertiesWindow()

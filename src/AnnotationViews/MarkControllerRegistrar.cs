@@ -80,12 +80,18 @@ namespace AnnotationViews
         {
             ImGearARTPage page = view == null ? null : view.GetPageMark();
             if (page == null)
+            {
                 return;
+            }
 
             if (!add)
+            {
                 page.SelectMarks(false);
+            }
             if (mark != null)
+            {
                 page.MarkSelect(mark, true);
+            }
             view.Invalidate();
         }
 

@@ -30,7 +30,7 @@ namespace AnnotationViews
         //after the previous point
         private bool skipped;
 
-        //timestamp of the last throttled point; used to calculate whether to add a new vertex
+        //timestamp of the last throttled vertex; used to calculate whether to add a new vertex
         private long lastTimestamp;
 
         /// <summary>
@@ -276,9 +276,9 @@ namespace AnnotationViews
                 //Calculate if the throttle interval has elapsed
                 long interval = 10000 * this.ThrottleInterval;
                 skipped = ((DateTime.UtcNow.Ticks - lastTimestamp) < interval);
-                lastTimestamp = DateTime.UtcNow.Ticks;
                 if (skipped)
                     return;
+                lastTimestamp = DateTime.UtcNow.Ticks;
             }
 
             ImGearPoint[] grown = new ImGearPoint[this.points.Length + 1];

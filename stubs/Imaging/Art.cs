@@ -480,7 +480,6 @@ namespace ImageGear.ART
         }
 
         public IImGearOrientation Orientation { get; set; }
-        public int MarkCount { get { return marks.Count; } }
 
         public void AddMark(ImGearARTMark mark)
         {

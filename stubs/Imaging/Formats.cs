@@ -7,15 +7,14 @@ namespace ImageGear.Formats
     public static class ImGearFileFormats
     {
         /// <summary>
-        /// Reads the rest of the stream into a new blank page. The real toolkit decodes the image
-        /// here (pageIndex picks a page of a multi-page file); the stand-in keeps the bytes as
-        /// they are and ignores pageIndex.
+        /// Reads the rest of the stream and returns a new blank page. The real toolkit decodes the
+        /// image here (pageIndex picks a page of a multi-page file); the stand-in discards the bytes
+        /// and ignores pageIndex.
         /// </summary>
         public static ImGearPage LoadPage(Stream stream, int pageIndex)
         {
-            MemoryStream buffer = new MemoryStream();
-            stream.CopyTo(buffer);
-            return new ImGearPage(buffer.ToArray());
+            stream.CopyTo(Stream.Null);
+            return new ImGearPage();
         }
     }
 }

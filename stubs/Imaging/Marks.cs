@@ -179,7 +179,7 @@ namespace ImageGear.ART
             HeadFillColor = new ImGearRGBQuad(0, 0, 0);
         }
 
-        public ImGearPoint StartPoint { get { return points[0]; } set { points[0] = value; } }
+        public ImGearPoint StartPoint { set { points[0] = value; } }
         public ImGearPoint EndPoint { get { return points[1]; } set { points[1] = value; } }
         public int Width { get; set; }
         public ImGearARTPenStyle Style { get; set; }
@@ -387,7 +387,7 @@ namespace ImageGear.ART
             FontSize = 12;
         }
 
-        public ImGearPoint StartPoint { get { return points[0]; } set { points[0] = value; } }
+        public ImGearPoint StartPoint { set { points[0] = value; } }
         public ImGearPoint EndPoint { get { return points[1]; } set { points[1] = value; } }
         public int Width { get; set; }
         public ImGearARTPenStyle Style { get; set; }
@@ -431,9 +431,9 @@ namespace ImageGear.ART
             FontSize = 12;
         }
 
-        public ImGearPoint StartPoint { get { return points[0]; } set { points[0] = value; } }
+        public ImGearPoint StartPoint { set { points[0] = value; } }
         public ImGearPoint HeadPoint { get { return points[1]; } set { points[1] = value; } }
-        public ImGearPoint EndPoint { get { return points[2]; } set { points[2] = value; } }
+        public ImGearPoint EndPoint { set { points[2] = value; } }
         public int Width { get; set; }
         public ImGearARTPenStyle Style { get; set; }
         public int Opacity { get; set; }

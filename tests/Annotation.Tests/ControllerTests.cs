@@ -214,9 +214,10 @@ namespace Annotation.Tests
         }
 
         [Fact]
-        public void PolyDraftsGrowByOnePointAndThenTrackTheLastTwo()
+        public void DraftsFollowTheInputPoints()
         {
-            foreach (ImGearARTSelection mark in new ImGearARTSelection[] { new ImGearARTPolygon(), new ImGearARTPolyRuler() })
+            ImGearARTSelection[] polyMarks = { new ImGearARTPolygon(), new ImGearARTPolyRuler(), new ImGearARTPolyline(), new ImGearARTCurve() };
+            foreach (ImGearARTSelection mark in polyMarks)
             {
                 For(mark).DrawInProgressMark(mark, Points(0, 0), null, Create(false));
                 For(mark).DrawInProgressMark(mark, Points(0, 0, 5, 5), null, Create(false));
@@ -225,6 +226,15 @@ namespace Annotation.Tests
                 For(mark).DrawInProgressMark(mark, Points(0, 0, 6, 7), null, Create(false));
                 Assert.Equal(new[] { 0, 0, 6, 7 }, Flat(mark));
             }
+            // Two drafted points make no polyline yet.
+            Assert.False(For(polyMarks[2]).CanCreateMark(Points(0, 0, 6, 7), Create(true)));
+
+            ImGearARTSelection[] spans = { new ImGearARTLine(), new ImGearARTRuler(), new ImGearARTProtractor() };
+            foreach (ImGearARTSelection mark in spans)
+                For(mark).DrawInProgressMark(mark, Points(1, 2, 3, 4, 5, 6, 7, 8), null, Create(false));
+            Assert.Equal(new[] { 1, 2, 7, 8 }, Flat(spans[0]));
+            Assert.Equal(new[] { 1, 2, 7, 8 }, Flat(spans[1]));
+            Assert.Equal(new[] { 1, 2, 3, 4, 7, 8 }, Flat(spans[2]));
 
             ImGearARTPoint point = new ImGearARTPoint();
             For(point).DrawInProgressMark(point, Points(1, 2, 8, 9), null, Create(false));

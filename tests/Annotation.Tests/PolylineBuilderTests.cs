@@ -1,3 +1,4 @@
+using System.Threading;
 using AnnotationViews;
 using ImageGear.ART;
 using ImageGear.Core;
@@ -13,6 +14,7 @@ namespace Annotation.Tests
             PolylineBuilder builder = new PolylineBuilder();
             builder.ThrottleInterval = 60000;
             builder.AddPoint(1, 1, true);
+            Thread.Sleep(50);
             builder.AddPoint(2, 2, true);
             Assert.True(builder.IsThrottled);
             builder.AddPoint(3, 3, false);
@@ -20,7 +22,8 @@ namespace Annotation.Tests
             Assert.Equal(3, builder.Points.Length);
             Assert.Equal(3, builder.Points[2].X);
 
-            builder.ThrottleInterval = 0;
+            // The interval counts from the last vertex, not from the dropped sample.
+            builder.ThrottleInterval = 30;
             builder.AddPoint(4, 4, true);
             Assert.False(builder.IsThrottled);
             Assert.Equal(4, builder.Points.Length);

@@ -165,6 +165,18 @@ namespace App.Annotation.Controllers
 		}
 
 		/// <summary>
+		/// Creates a draft of the line from its first to its last input point.
+		/// </summary>
+		public override ImageGear.ART.ImGearARTMark DrawInProgressMark(ImageGear.ART.ImGearARTMark dMark, IEnumerable<ImGearPoint> points, ImageGear.ART.ImGearARTPresentationState presentationState, ImageGear.Windows.Controls.ImGearAnnotatorCreateMarkData data)
+		{
+			ImGearPoint[] oPoints = ImageGear.Windows.Controls.ImGearAnnotatorMarkController.ToPointArray(points);
+			ImageGear.ART.ImGearARTLine oMark = dMark as ImageGear.ART.ImGearARTLine;
+			oMark.StartPoint = oPoints[0];
+			oMark.EndPoint = oPoints[oPoints.Length - 1];
+			return oMark;
+		}
+
+		/// <summary>
 		/// Returns an implementation of a dialog window that allows to edit mark properties.
 		/// </summary>
 		/// <returns>An implementation of a dialog window that allows to edit mark properties.</returns>

@@ -20,6 +20,12 @@ namespace App.Annotation.Controllers
 
 		private bool _createMarks;
 
+		/// <summary>
+		/// Whether the mouse moved since the press; the first move of a drag is always a vertex,
+		/// so the press point is kept.
+		/// </summary>
+		private bool _moved;
+
 		public ReentrantRefreshHandler(AnnotationViews.MarkControllerRegistrar context, bool createMarks) : base(context)
 		{
 			_createMarks = createMarks;
@@ -64,6 +70,7 @@ namespace App.Annotation.Controllers
 				_mouseTracker.SetFirstPoint(x, y);
 			}
 
+			_moved = false;
 			Context.IsDrawing = true;
 			_tool.UpdatePoints(_mouseTracker.Points, false);
 		}
@@ -73,16 +80,18 @@ namespace App.Annotation.Controllers
 			if (_tool == null)
 				return;
 
-			// A throttled sample still moves the last point, so the drag always ends where the
-			// mouse is.
-			_mouseTracker.AddPoint(x, y, true);
-			if (_mouseTracker.IsThrottled)
+			// The first move follows the press point as a vertex; later a throttled sample still
+			// moves the last point, so the drag always ends where the mouse is.
+			_mouseTracker.AddPoint(x, y, _moved);
+			if (_moved && _mouseTracker.IsThrottled)
 				_mouseTracker.SetLastPoint(x, y);
+			_moved = true;
 			_tool.UpdatePoints(_mouseTracker.Points, false);
 		}
 
 		/// <summary>
-		/// Applies the drag; only a mark creation outlives its release, until its mark is made.
+		/// Applies the drag; only a mark creation with a draft outlives its release, until its
+		/// mark is made. One that drafted nothing leaves nothing behind.
 		/// </summary>
 		public override void OnRelease(double x, double y)
 		{
@@ -90,6 +99,11 @@ namespace App.Annotation.Controllers
 			if (tool == null)
 				return;
 
+			if (tool is MarkCreationTool && !((MarkCreationTool)tool).HasDraft)
+			{
+				ClearState();
+				return;
+			}
 			if (tool is ResizeController)
 				((ResizeController)tool).SetModifierKeys((Keyboard.Modifiers & ModifierKeys.Control) != 0, (Keyboard.Modifiers & ModifierKeys.Shift) != 0);
 			if (!(tool is MarkCreationTool))

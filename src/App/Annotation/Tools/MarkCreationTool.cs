@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Media;
 using ImageGear.ART;
 using ImageGear.Core;
@@ -9,6 +8,11 @@ namespace App.Annotation.Tools
 {
 	internal partial class MarkCreationTool
 	{
+		/// <summary>
+		/// The page points of the last draft; null while nothing is drafted.
+		/// </summary>
+		private ImGearPoint[] _pagePoints;
+
 		/// <summary>
 		/// Starts a mark of the given type from the view's factory, with the controller registered
 		/// for the mark's type name and a preview in the view's stroke colour.
@@ -61,25 +65,21 @@ namespace App.Annotation.Tools
 		public override void UpdatePoints(ImGearPoint[] points, bool commit)
 		{
 			ImGearPoint[] input = GetInputPoints(points);
-			if (input != null && Draft(input) != null)
+			_pagePoints = input == null ? null : Draft(input);
+			if (_pagePoints != null)
 				_renderer.Attach(_annotator.View, input);
 		}
 
 		/// <summary>
-		/// Updates the draft and creates the mark once the controller accepts the points; poly
+		/// Creates the mark from the last draft once the controller accepts its points; poly
 		/// marks wait for the commit of a double click.
 		/// </summary>
 		public override void ApplyPoints(ImGearPoint[] points, bool commit)
 		{
-			ImGearPoint[] input = GetInputPoints(points);
-			if (input == null)
+			if (_pagePoints == null || !CanCreate(_pagePoints, commit))
 				return;
 
-			ImGearPoint[] pagePoints = Draft(input);
-			if (pagePoints == null || !CanCreate(pagePoints, commit))
-				return;
-
-			ImGearMarkCreatingEventArgs e = new ImGearMarkCreatingEventArgs(_controller.CreateMark(_mark, pagePoints, _createData));
+			ImGearMarkCreatingEventArgs e = new ImGearMarkCreatingEventArgs(_controller.CreateMark(_mark, _pagePoints, _createData));
 			_annotator.View.RaiseMarkCreating(ref e);
 			RemovePreview();
 			if (e.Cancel)
@@ -91,18 +91,26 @@ namespace App.Annotation.Tools
 			_annotator.View.Invalidate();
 		}
 
+		/// <summary>
+		/// Gets whether the input so far drafted a mark that waits for more.
+		/// </summary>
+		internal bool HasDraft
+		{
+			get { return _pagePoints != null; }
+		}
+
 		internal void RemovePreview()
 		{
 			_renderer.Detach(_annotator.View);
 		}
 
 		/// <summary>
-		/// Rectangle-like marks span the first point and the current one, so a press without a
-		/// move gives nothing to draw yet.
+		/// Rectangle-like marks, lines and rulers span the first point and the current one, so a
+		/// press without a move gives nothing to draw yet.
 		/// </summary>
 		private ImGearPoint[] GetInputPoints(ImGearPoint[] points)
 		{
-			if (!(_controller is ImGearAnnotatorRectangleController))
+			if (!(_controller is ImGearAnnotatorRectangleController) && !(_mark is ImGearARTLine) && !(_mark is ImGearARTRuler))
 				return points;
 			if (AreAllPointsEqual(points))
 				return null;
@@ -115,7 +123,9 @@ namespace App.Annotation.Tools
 		/// </summary>
 		private ImGearPoint[] Draft(ImGearPoint[] points)
 		{
-			ImGearPoint[] pagePoints = Array.ConvertAll(points, point => (ImGearPoint)Controller.ႤႭႰ(point));
+			ImGearPoint[] pagePoints = new ImGearPoint[points.Length];
+			for (int i = 0; i < points.Length; i++)
+				pagePoints[i] = (ImGearPoint)Controller.ႤႭႰ(points[i]);
 			ImGearARTMark draft = _controller.DrawInProgressMark(_mark, pagePoints, null, _createData);
 			if (draft == null)
 				return null;

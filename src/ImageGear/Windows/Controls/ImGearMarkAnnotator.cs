@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -116,7 +115,11 @@ namespace ImageGear.Windows.Controls
             set
             {
                 markType = value;
-                registrar.ReplaceController();
+                // A read-only annotator stays read-only; the type applies once editing is back.
+                if (!readOnly)
+                {
+                    registrar.ReplaceController();
+                }
             }
         }
 
@@ -180,11 +183,15 @@ namespace ImageGear.Windows.Controls
 
         public void SetReadOnly(bool readOnly)
         {
-            this.readOnly = readOnly;
             if (readOnly)
             {
                 registrar.CloseController();
             }
+            else if (this.readOnly)
+            {
+                registrar.ReplaceController();
+            }
+            this.readOnly = readOnly;
         }
 
         public bool IsReadOnly()
@@ -207,21 +214,19 @@ namespace ImageGear.Windows.Controls
             return PageDisplay.ZoomInfo;
         }
 
+        /// <summary>
+        /// Here only for the interface: the menu handlers call it before a cut or a copy, which
+        /// change no zoom.
+        /// </summary>
         public void ZoomIn()
         {
-            SetZoom(2);
         }
 
+        /// <summary>
+        /// Here only for the interface, like ZoomIn.
+        /// </summary>
         public void ZoomOut()
         {
-            SetZoom(0.5);
-        }
-
-        private void SetZoom(double factor)
-        {
-            ImGearZoomInfo zoom = GetZoomInfo();
-            PageDisplay.ZoomInfo = new ImGearZoomInfo(zoom.Horizontal * factor, zoom.Vertical * factor);
-            Invalidate();
         }
 
         public double GetZoomFactor()
@@ -247,7 +252,18 @@ namespace ImageGear.Windows.Controls
         public bool HasSelection()
         {
             ImGearARTPage page = GetPageMark();
-            return page != null && page.Cast<ImGearARTMark>().Any(page.MarkIsSelected);
+            if (page == null)
+            {
+                return false;
+            }
+            foreach (ImGearARTMark mark in page)
+            {
+                if (page.MarkIsSelected(mark))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public int GetPageCount()
@@ -380,8 +396,16 @@ namespace ImageGear.Windows.Controls
             menuItem.IsCheckable = true;
         }
 
+        /// <summary>
+        /// A menu opened where no selected mark lies offers only Paste: the other entries need a
+        /// mark.
+        /// </summary>
         public void ExtendMenu(ref MenuItem menuItem)
         {
+            if (menuHandler.GetMark() == null && menuItem.Command != PasteCommand)
+            {
+                menuItem.IsEnabled = false;
+            }
         }
 
         /// <summary>
@@ -431,17 +455,17 @@ namespace ImageGear.Windows.Controls
         protected override void OnContextMenuOpening(ContextMenuEventArgs e)
         {
             base.OnContextMenuOpening(e);
-            // The ContextMenu set on the annotator is only a template; a menu is shown only for a
-            // selected mark, built from the template through that mark's handler.
+            // The ContextMenu set on the annotator is only a template, built through the handler
+            // of the selected mark under the mouse; where there is none, only Paste is enabled.
             e.Handled = true;
             menuPoint = Mouse.GetPosition(this);
-            ImGearARTMark mark = FindSelectedMark(menuPoint);
-            if (mark == null || ContextMenu == null)
+            if (ContextMenu == null)
             {
                 return;
             }
 
-            menuHandler = CreateMenuHandler(mark);
+            ImGearARTMark mark = FindSelectedMark(menuPoint);
+            menuHandler = mark == null ? new MarkControllerBase(this) : CreateMenuHandler(mark);
             ContextMenu menu = new ContextMenu();
             // The entries route their commands to the menu, not through the annotator.
             menu.CommandBindings.AddRange(CommandBindings);
@@ -455,27 +479,39 @@ namespace ImageGear.Windows.Controls
 
         private MarkControllerBase CreateMenuHandler(ImGearARTMark mark)
         {
-            switch (mark)
+            if (mark is ImGearARTPolyline)
             {
-                case ImGearARTPolyline polyline:
-                    return new AnnotationMenus.PolylineMenuHandler(this, polyline);
-                case ImGearARTPolygon polygon:
-                    return new AnnotationMenus.PolygonMenuHandler(this, polygon);
-                case ImGearARTPolyRuler polyRuler:
-                    return new AnnotationMenus.PolyRulerMenuHandler(this, polyRuler);
-                case ImGearARTText text:
-                    return new AnnotationMenus.TextMenuHandler(this, text);
-                case ImGearARTCurve curve:
-                    return new App.Annotation.Tools.CurveMarkController(this, curve);
-                case ImGearARTEllipse ellipse:
-                    return new App.Annotation.Tools.EllipseMarkController(this, ellipse);
-                case ImGearARTLine line:
-                    return new LineMarkController(this, line);
-                case ImGearARTImage image:
-                    return new ImageViewMenuController(this, image);
-                default:
-                    return new MarkControllerBase(this, mark);
+                return new AnnotationMenus.PolylineMenuHandler(this, (ImGearARTPolyline)mark);
             }
+            if (mark is ImGearARTPolygon)
+            {
+                return new AnnotationMenus.PolygonMenuHandler(this, (ImGearARTPolygon)mark);
+            }
+            if (mark is ImGearARTPolyRuler)
+            {
+                return new AnnotationMenus.PolyRulerMenuHandler(this, (ImGearARTPolyRuler)mark);
+            }
+            if (mark is ImGearARTText)
+            {
+                return new AnnotationMenus.TextMenuHandler(this, (ImGearARTText)mark);
+            }
+            if (mark is ImGearARTCurve)
+            {
+                return new App.Annotation.Tools.CurveMarkController(this, (ImGearARTCurve)mark);
+            }
+            if (mark is ImGearARTEllipse)
+            {
+                return new App.Annotation.Tools.EllipseMarkController(this, (ImGearARTEllipse)mark);
+            }
+            if (mark is ImGearARTLine)
+            {
+                return new LineMarkController(this, (ImGearARTLine)mark);
+            }
+            if (mark is ImGearARTImage)
+            {
+                return new ImageViewMenuController(this, (ImGearARTImage)mark);
+            }
+            return new MarkControllerBase(this, mark);
         }
 
         private void OnCommandExecuted(object sender, ExecutedRoutedEventArgs e)
@@ -484,11 +520,15 @@ namespace ImageGear.Windows.Controls
             object parameter = e.Parameter;
             int index;
             bool flag;
+            if (handler == null)
+            {
+                handler = new MarkControllerBase(this);
+            }
             if (e.Command == PasteCommand)
             {
-                (handler ?? new MarkControllerBase(this)).PasteMarks();
+                handler.PasteMarks();
             }
-            else if (handler == null)
+            else if (handler.GetMark() == null)
             {
                 return;
             }
@@ -552,7 +592,7 @@ namespace ImageGear.Windows.Controls
             {
                 handler.SetFitMode((ImGearFitModes)parameter);
             }
-            else if (e.Command == PropertiesCommand && parameter == null && handler.GetMark() != null)
+            else if (e.Command == PropertiesCommand && parameter == null)
             {
                 ShowProperties(handler.GetMark(), menuPoint);
             }
@@ -588,7 +628,8 @@ namespace ImageGear.Windows.Controls
             {
                 return null;
             }
-            foreach (ImGearARTMark mark in page.Cast<ImGearARTMark>().Reverse())
+            ImGearARTMark found = null;
+            foreach (ImGearARTMark mark in page)
             {
                 ImGearRectangle bounds = mark.Bounds;
                 ImGearDoublePoint[] corners = new ImGearDoublePoint[]
@@ -600,15 +641,16 @@ namespace ImageGear.Windows.Controls
                 Rect rect = new Rect(new Point(corners[0].X, corners[0].Y), new Point(corners[1].X, corners[1].Y));
                 if (rect.Contains(point) && page.MarkIsSelected(mark))
                 {
-                    return mark;
+                    found = mark;
                 }
             }
-            return null;
+            return found;
         }
 
         private void ShowProperties(ImGearARTMark mark, Point point)
         {
-            IImGearMarkEditorWindow window = ImGearAnnotatorMarkController.GetCustomController(mark.GetType().Name)?.GetPropertiesWindow();
+            ImGearAnnotatorMarkController controller = ImGearAnnotatorMarkController.GetCustomController(mark.GetType().Name);
+            IImGearMarkEditorWindow window = controller == null ? null : controller.GetPropertiesWindow();
             if (window == null)
             {
                 return;

@@ -340,14 +340,14 @@ namespace ImageGear.Windows.Controls
       bool allPropertiesHidden = false;
 
       // The "NoCategory" group always starts expanded. Any other group starts collapsed if its
-      // IsVisible item is false.
+      // Visibility item is false.
       if (category != "NoCategory")
       {
         foreach (PropertyItem item in filteredList)
         {
-          if (item.DisplayName == "IsVisible")
+          if (item.DisplayName == "Visibility")
           {
-            // The cast assumes IsVisible holds a bool; any other value type throws here.
+            // The cast assumes Visibility holds a bool; any other value type throws here.
             if ((bool)item.Value == false)
             {
               allPropertiesHidden = true;

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -35,7 +34,10 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
 
         public virtual void InitializeCombo()
         {
-            LoadItems(Enum.GetValues(Property.PropertyInfo.PropertyType).Cast<object>().ToArray());
+            Array values = Enum.GetValues(Property.PropertyInfo.PropertyType);
+            object[] items = new object[values.Length];
+            values.CopyTo(items, 0);
+            LoadItems(items);
         }
 
         protected void LoadItems(object[] items)

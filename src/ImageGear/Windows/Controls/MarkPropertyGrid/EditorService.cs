@@ -32,6 +32,8 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
                 return new MeasurementUnitValueEditor(label, item);
             if (type.IsEnum)
                 return new ComboBoxEditorBase(label, item);
+            if (type == typeof(string))
+                return new StringValueEditor(label, item);
 
             return null;
         }
