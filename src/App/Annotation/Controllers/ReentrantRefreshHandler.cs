@@ -91,7 +91,7 @@ namespace App.Annotation.Controllers
 
 		/// <summary>
 		/// Applies the drag; only a mark creation with a draft outlives its release, until its
-		/// mark is made. One that drafted nothing leaves nothing behind.
+		/// mark is made or cancelled. One that drafted nothing leaves nothing behind.
 		/// </summary>
 		public override void OnRelease(double x, double y)
 		{
@@ -99,23 +99,22 @@ namespace App.Annotation.Controllers
 			if (tool == null)
 				return;
 
-			if (tool is MarkCreationTool && !((MarkCreationTool)tool).HasDraft)
-			{
-				ClearState();
-				return;
-			}
 			if (tool is ResizeController)
 				((ResizeController)tool).SetModifierKeys((Keyboard.Modifiers & ModifierKeys.Control) != 0, (Keyboard.Modifiers & ModifierKeys.Shift) != 0);
 			if (!(tool is MarkCreationTool))
 				_tool = null;
 			tool.ApplyPoints(_mouseTracker.Points, false);
+			EndCreationWithoutDraft();
 			Context.IsDrawing = _tool != null;
 		}
 
 		public override void OnDoubleClick(double x, double y)
 		{
 			if (_tool is MarkCreationTool)
+			{
 				_tool.ApplyPoints(_mouseTracker.Points, true);
+				EndCreationWithoutDraft();
+			}
 		}
 
 		/// <summary>
@@ -195,12 +194,24 @@ namespace App.Annotation.Controllers
 		}
 
 		/// <summary>
-		/// Invalidates the view and, when asked, redraws the preview of the tool at work.
+		/// Ends a mark creation whose draft is gone: it drafted nothing or its mark was cancelled.
+		/// </summary>
+		private void EndCreationWithoutDraft()
+		{
+			if (_tool is MarkCreationTool && !((MarkCreationTool)_tool).HasDraft)
+				ClearState();
+		}
+
+		/// <summary>
+		/// Invalidates the view and, when asked, redraws the preview of the tool at work; a mark
+		/// creation keeps its draft as it stands.
 		/// </summary>
 		private void RefreshView(bool redraw)
 		{
 			Context.View.Invalidate();
-			if (redraw && _tool != null)
+			if (redraw && _tool is MarkCreationTool)
+				((MarkCreationTool)_tool).Redraw(_mouseTracker.Points);
+			else if (redraw && _tool != null)
 				_tool.UpdatePoints(_mouseTracker.Points, false);
 		}
 	}

@@ -72,7 +72,7 @@ namespace App.Annotation.Tools
 
 		/// <summary>
 		/// Creates the mark from the last draft once the controller accepts its points; poly
-		/// marks wait for the commit of a double click.
+		/// marks wait for the commit of a double click. A cancelled mark drops the draft.
 		/// </summary>
 		public override void ApplyPoints(ImGearPoint[] points, bool commit)
 		{
@@ -83,7 +83,10 @@ namespace App.Annotation.Tools
 			_annotator.View.RaiseMarkCreating(ref e);
 			RemovePreview();
 			if (e.Cancel)
+			{
+				_pagePoints = null;
 				return;
+			}
 
 			_page.AddMark(e.Mark);
 			if (MarkCreated != null)
@@ -97,6 +100,15 @@ namespace App.Annotation.Tools
 		internal bool HasDraft
 		{
 			get { return _pagePoints != null; }
+		}
+
+		/// <summary>
+		/// Redraws the preview of the last draft without drafting the points again.
+		/// </summary>
+		internal void Redraw(ImGearPoint[] points)
+		{
+			if (_pagePoints != null)
+				_renderer.Attach(_annotator.View, GetInputPoints(points));
 		}
 
 		internal void RemovePreview()
