@@ -146,8 +146,8 @@ namespace AnnotationCore
 		{
 			ImGearPoint[] pts = ImGearAnnotatorMarkController.ToPointArray(points);
 
-			// More than three collected points are required before the mark is created.
-			if (pts.Length <= 3)
+			// The start, head and end points are required before the mark is created.
+			if (pts.Length < 3)
 				return false;
 			
 			return true;

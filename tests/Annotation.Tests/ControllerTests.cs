@@ -176,7 +176,6 @@ namespace Annotation.Tests
         {
             ImGearPoint[] two = Points(0, 0, 5, 5);
             ImGearPoint[] three = Points(0, 0, 5, 5, 9, 0);
-            ImGearPoint[] four = Points(0, 0, 5, 5, 9, 0, 3, 3);
 
             // Polyline: three points and a double click.
             ImGearAnnotatorMarkController polyline = For(new ImGearARTPolyline());
@@ -190,9 +189,9 @@ namespace Annotation.Tests
                 Assert.False(For(mark).CanCreateMark(two, Create(true)));
                 Assert.True(For(mark).CanCreateMark(three, Create(true)));
             }
-            // Protractor: more than three points.
-            Assert.False(For(new ImGearARTProtractor()).CanCreateMark(three, Create(true)));
-            Assert.True(For(new ImGearARTProtractor()).CanCreateMark(four, Create(false)));
+            // Protractor: its start, head and end points.
+            Assert.False(For(new ImGearARTProtractor()).CanCreateMark(two, Create(true)));
+            Assert.True(For(new ImGearARTProtractor()).CanCreateMark(three, Create(false)));
             // Ruler and line: at once.
             Assert.True(For(new ImGearARTRuler()).CanCreateMark(Points(), Create(false)));
             Assert.True(For(new ImGearARTLine()).CanCreateMark(Points(), Create(false)));

@@ -59,14 +59,17 @@ namespace ImageGear.Windows.Controls
         }
 
         /// <summary>
-        /// Returns null for an unregistered name. This read does not take the lock, unlike the
-        /// register methods.
+        /// Returns null for an unregistered name. This read takes the lock, like the register
+        /// methods.
         /// </summary>
         public static ImGearAnnotatorMarkController GetCustomController(string customTypeName)
         {
-            if (s_customControllers.ContainsKey(customTypeName))
-                return s_customControllers[customTypeName];
-            return null;
+            lock (s_customControllers)
+            {
+                if (s_customControllers.ContainsKey(customTypeName))
+                    return s_customControllers[customTypeName];
+                return null;
+            }
         }
 
         internal IAnnotationView MarkState { get; set; }

@@ -314,7 +314,7 @@ namespace ImageGear.Windows.Controls
         }
       }
 
-      return rowCount++;
+      return rowCount + 1;
     }
 
     List<PropertyItem> GetItemsForCategory(List<PropertyItem> list, string category)

@@ -206,10 +206,14 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
         {
             System.Windows.Media.Color tempColor = (System.Windows.Media.Color)currentValue;
             int tempValue;
+            // The sliders take the colour one at a time, so no mixed colour is written back.
+            bool writeBack = initialized;
+            initialized = false;
 
             sldColor[0].Value = (double)tempColor.R;
             sldColor[1].Value = (double)tempColor.G;
             sldColor[2].Value = (double)tempColor.B;
+            initialized = writeBack;
 
             for (int i = 0; i < 3; ++i)
             {

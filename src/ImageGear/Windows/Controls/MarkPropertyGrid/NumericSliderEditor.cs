@@ -7,7 +7,8 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
     using System.ComponentModel;
 
     /// <summary>
-    /// Integer counterpart of FloatSliderEditor. The slider is always created here.
+    /// Integer counterpart of FloatSliderEditor. The slider is always created here, but shown only
+    /// for a writable property.
     /// </summary>
     internal class NumericSliderEditor : ValueEditorBase
     {
@@ -33,6 +34,10 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
             txt.TextChanged += new TextChangedEventHandler(txt_TextChanged);
             txt.Foreground = Property.CanWrite ? new SolidColorBrush(Colors.Black) : new SolidColorBrush(Colors.Gray);
             txt.Text = currentValue.ToString();
+            if (!Property.CanWrite)
+            {
+                txt.IsEnabled = false;
+            }
             pnl = new StackPanel();
             pnl.Orientation = Orientation.Horizontal;
             pnl.HorizontalAlignment = HorizontalAlignment.Stretch;
@@ -84,7 +89,8 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
 
         protected override void ShowEditor(Visibility visibility)
         {
-            sld.Visibility = visibility;
+            if (Property.CanWrite)
+                sld.Visibility = visibility;
             if (visibility != Visibility.Visible)
             {
                 // Leaving edit mode discards unapplied typing.

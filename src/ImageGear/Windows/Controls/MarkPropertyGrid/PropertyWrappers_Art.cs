@@ -233,7 +233,8 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
             {
                 // The page is cleared and the name set to "loading" before the user is asked, so
                 // if the value is null or empty, or the user picks Yes and loading fails, the mark
-                // keeps no page and the name "loading" rather than its previous source.
+                // keeps no page and the name "loading" rather than its previous source. A loaded
+                // page keeps the file's name.
                 mark.Page = null;
                 mark.FileName = "loading";
                 if (value != null && value.Length > 0)
@@ -242,10 +243,10 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
                     // keeps only the file name as a reference and leaves the page null.
                     if (MessageBox.Show("Load image from file \"value\" before saving it, or save only a reference to the file in the mark (YES/NO)?", "Precaching", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
-                        // File.Open sits outside the try, so a missing or locked file throws out
-                        // of this setter; only a failure inside LoadPage is swallowed, which
-                        // leaves the page null.
-                        using (var stream = System.IO.File.Open(value, System.IO.FileMode.Open))
+                        // The file is opened for reading only. File.OpenRead sits outside the
+                        // try, so a missing or locked file throws out of this setter; a failure
+                        // inside LoadPage is shown to the user and leaves the page null.
+                        using (var stream = System.IO.File.OpenRead(value))
                         {
                             try
                             {
@@ -253,8 +254,9 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
                                 // first page is shown.
                                 var page = ImGearFileFormats.LoadPage(stream, 0);
                                 mark.Page = page;
+                                mark.FileName = value;
                             }
-                            catch (Exception) { };
+                            catch (Exception ex) { MessageBox.Show(ex.Message); };
                         }
                     }
                     else
