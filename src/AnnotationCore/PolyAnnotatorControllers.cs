@@ -257,7 +257,7 @@ namespace AnnotationCore
         /// </summary>
         public override void ApplyPoints(ImGearPoint[] points, bool isFinal)
         {
-            ImGearPoint point = (ImGearPoint)Controller.ႤႭႰ(points[points.Length - 1]);
+            ImGearPoint point = (ImGearPoint)Controller.TransformPoint(points[points.Length - 1]);
             controller.Resize(targetMark, point, controllerData);
             _annotator.View.Invalidate();
         }

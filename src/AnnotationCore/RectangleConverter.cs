@@ -19,7 +19,7 @@ namespace AnnotationCore
       /// Converts one point from view (device) coordinates to page coordinates through the page and
       /// the view's display.
       /// </summary>
-      public IImGearPoint ႤႭႰ(ImGearPoint point)
+      public IImGearPoint TransformPoint(ImGearPoint point)
       {
          ImGearDoublePoint[] points = new ImGearDoublePoint[] { new ImGearDoublePoint(point.X, point.Y) };
          page.ConvertCoordinates(registrar.View, registrar.View.PageDisplay, ImGearCoordConvModes.DEVICE_TO_IMAGE, points);
@@ -27,12 +27,12 @@ namespace AnnotationCore
       }
 
       /// <summary>
-      /// Passes both corners through ႤႭႰ and builds the rectangle from the two results.
+      /// Passes both corners through TransformPoint and builds the rectangle from the two results.
       /// </summary>
       public IImGearRectangle TransformRectangle(IImGearRectangle rectangle)
       {
-         IImGearPoint topLeft = ႤႭႰ(new ImGearPoint(rectangle.Left, rectangle.Top));
-         IImGearPoint bottomRight = ႤႭႰ(new ImGearPoint(rectangle.Right, rectangle.Bottom));
+         IImGearPoint topLeft = TransformPoint(new ImGearPoint(rectangle.Left, rectangle.Top));
+         IImGearPoint bottomRight = TransformPoint(new ImGearPoint(rectangle.Right, rectangle.Bottom));
          return new ImGearRectangle(topLeft, bottomRight);
       }
    }

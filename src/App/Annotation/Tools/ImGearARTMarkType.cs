@@ -27,8 +27,8 @@ namespace App.Annotation.Tools
 			if (!Contains(points[0]))
 				return;
 
-			ImGearPoint start = (ImGearPoint)Controller.ႤႭႰ(points[0]);
-			ImGearPoint end = (ImGearPoint)Controller.ႤႭႰ(points[points.Length - 1]);
+			ImGearPoint start = (ImGearPoint)Controller.TransformPoint(points[0]);
+			ImGearPoint end = (ImGearPoint)Controller.TransformPoint(points[points.Length - 1]);
 			int dx = end.X - start.X;
 			int dy = end.Y - start.Y;
 			foreach (ImGearARTMark oMark in _page)
@@ -65,7 +65,7 @@ namespace App.Annotation.Tools
 			IImGearRectangle oBounds = GetSelectionBounds();
 			if (oBounds == null)
 				return false;
-			IImGearPoint oPoint = Controller.ႤႭႰ(point);
+			IImGearPoint oPoint = Controller.TransformPoint(point);
 			return oPoint.X >= oBounds.Left && oPoint.X <= oBounds.Right && oPoint.Y >= oBounds.Top && oPoint.Y <= oBounds.Bottom;
 		}
 

@@ -137,7 +137,7 @@ namespace App.Annotation.Tools
 		{
 			ImGearPoint[] pagePoints = new ImGearPoint[points.Length];
 			for (int i = 0; i < points.Length; i++)
-				pagePoints[i] = (ImGearPoint)Controller.ႤႭႰ(points[i]);
+				pagePoints[i] = (ImGearPoint)Controller.TransformPoint(points[i]);
 			ImGearARTMark draft = _controller.DrawInProgressMark(_mark, pagePoints, null, _createData);
 			if (draft == null)
 				return null;
