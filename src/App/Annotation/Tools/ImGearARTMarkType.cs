@@ -97,53 +97,6 @@ namespace App.Annotation.Tools
 		}
 	}
 
-	[AttributeUsage(AttributeTargets.All)]
-	internal sealed class BoolFlagAttribute : System.Attribute
-	{
-		// Values
-		public static readonly BoolFlagAttribute No = new BoolFlagAttribute(false);
-		public static readonly BoolFlagAttribute Yes = new BoolFlagAttribute(true);
-		/// <summary>
-		/// Default is the same instance as Yes, so Default.Equals(Yes) is true by reference.
-		/// </summary>
-		public static readonly BoolFlagAttribute Default = Yes;
-
-		private bool _value = true;
-
-		public BoolFlagAttribute(bool value)
-		{
-			_value = value;
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj == this)
-				return true;
-			else
-			{
-				BoolFlagAttribute nullable = obj as BoolFlagAttribute;
-
-				if (nullable == null)
-				{
-					return false;
-				}
-				else
-				{
-					// Equality compares only the flag value, so new BoolFlagAttribute(true) equals
-					// Yes. GetHashCode uses the same value, so the two stay consistent.
-					return nullable.IsSet == _value;
-				}
-			}
-		}
-
-		public override int GetHashCode()
-		{
-			return _value.GetHashCode();
-		}
-
-		public bool IsSet { get { return _value; } }
-	}
-
 	internal class MarkEventArgs : EventArgs
 	{
 		private ImageGear.ART.ImGearARTMark _mark;

@@ -197,10 +197,10 @@ namespace ImageGear.Windows.Controls
       {
         bool isBrowsable = true;
 
-        // A property without the attribute stays browsable; with it, IsSet decides.
-        var browsableProp = PropertyItem.GetAttribute<BoolFlagAttribute>(info);
+        // A property without the attribute stays browsable; with it, Browsable decides.
+        var browsableProp = PropertyItem.GetAttribute<BrowsableAttribute>(info);
         if (browsableProp != null)
-          isBrowsable = browsableProp.IsSet;
+          isBrowsable = browsableProp.Browsable;
 
         if (isBrowsable)
         {

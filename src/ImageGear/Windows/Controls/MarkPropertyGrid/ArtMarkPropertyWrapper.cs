@@ -132,7 +132,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
         /// <summary>
         /// This property is not for showing to users in listview.
         /// </summary>
-        [BoolFlag(false)]
+        [Browsable(false)]
         protected string MarkTypeName
         {
             get
