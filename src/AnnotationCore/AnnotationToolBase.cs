@@ -11,13 +11,13 @@ namespace AnnotationCore
   abstract class AnnotationToolBase
   {
     protected ImGearARTPage _page;
-    protected AnnotationViews.MarkControllerRegistrar _annotator;
-    private RectangleConverter _controller;
+    protected AnnotationViews.MarkControllerRegistrar _registrar;
+    private RectangleConverter _converter;
 
-    protected RectangleConverter Controller
+    protected RectangleConverter Converter
     {
-      get { return _controller; }
-      set { _controller = value; }
+      get { return _converter; }
+      set { _converter = value; }
     }
 
     public abstract void ApplyPoints(ImGearPoint[] points, bool commit);
@@ -25,10 +25,10 @@ namespace AnnotationCore
 
     protected AnnotationToolBase(AnnotationViews.MarkControllerRegistrar registrar, ImGearARTPage page)
     {
-      _annotator = registrar;
+      _registrar = registrar;
       _page = page;
       // Runs after both fields are set, because the converter is built from them.
-      Controller = new RectangleConverter(_annotator, _page);
+      Converter = new RectangleConverter(_registrar, _page);
     }
   }
 }

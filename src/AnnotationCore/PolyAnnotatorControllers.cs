@@ -257,9 +257,9 @@ namespace AnnotationCore
         /// </summary>
         public override void ApplyPoints(ImGearPoint[] points, bool isFinal)
         {
-            ImGearPoint point = (ImGearPoint)Controller.TransformPoint(points[points.Length - 1]);
+            ImGearPoint point = (ImGearPoint)Converter.TransformPoint(points[points.Length - 1]);
             controller.Resize(targetMark, point, controllerData);
-            _annotator.View.Invalidate();
+            _registrar.View.Invalidate();
         }
 
         private ImGearARTMark targetMark;

@@ -111,7 +111,7 @@ namespace AnnotationMenus
       m_PageView.SetInteractive(true);
     }
 
-    public override void SetThickness(int precision)
+    public override void SetPrecision(int precision)
     {
       // Negative precision is ignored, but the line-length setters below accept any value.
       if (precision < 0)
@@ -122,16 +122,14 @@ namespace AnnotationMenus
       m_PageView.SetInteractive(true);
     }
 
-    public override void SetRotation(int length)
+    public override void SetStartLineLength(int length)
     {
-      // This handler stores the rotation override's value as the start line length.
       this.ruler.StartLineLength = length;
       m_PageView.SetInteractive(true);
     }
 
-    public override void SetPinOffset(int length)
+    public override void SetEndLineLength(int length)
     {
-      // This handler stores the pin-offset override's value as the end line length.
       this.ruler.EndLineLength = length;
       m_PageView.SetInteractive(true);
     }

@@ -116,7 +116,7 @@ namespace AnnotationMenus
       m_PageView.SetInteractive(true);
     }
 
-    public override void SetEnabled(bool closed)
+    public override void SetClosed(bool closed)
     {
       this.polyline.IsClosed = closed;
       m_PageView.SetInteractive(true);

@@ -120,10 +120,7 @@ namespace AnnotationMenus
       m_PageView.SetInteractive(true);
     }
 
-    /// <summary>
-    /// The parameter is stored in BorderShading, not in any pin setting.
-    /// </summary>
-    public override void SetPinVisible(bool shading)
+    public override void SetBorderShading(bool shading)
     {
       this.text.BorderShading = shading;
       m_PageView.SetInteractive(true);

@@ -21,7 +21,7 @@ namespace AnnotationViews
         /// </summary>
         public override void UpdatePoints(ImGearPoint[] points, bool commit)
         {
-            overlay.ShowOverlay(_annotator.View, new ImGearPoint[] { points[0], points[points.Length - 1] });
+            overlay.ShowOverlay(_registrar.View, new ImGearPoint[] { points[0], points[points.Length - 1] });
         }
 
         /// <summary>
@@ -29,14 +29,14 @@ namespace AnnotationViews
         /// </summary>
         public override void ApplyPoints(ImGearPoint[] points, bool commit)
         {
-            overlay.HideOverlay(_annotator.View);
-            IImGearRectangle area = Controller.TransformRectangle(new ImGearRectangle(points[0], points[points.Length - 1]));
-            _annotator.SelectMark(null, false);
+            overlay.HideOverlay(_registrar.View);
+            IImGearRectangle area = Converter.TransformRectangle(new ImGearRectangle(points[0], points[points.Length - 1]));
+            _registrar.SelectMark(null, false);
             foreach (ImGearARTMark mark in _page)
             {
                 ImGearRectangle bounds = mark.Bounds;
                 if (bounds.Left >= area.Left && bounds.Right <= area.Right && bounds.Top >= area.Top && bounds.Bottom <= area.Bottom)
-                    _annotator.SelectMark(mark, true);
+                    _registrar.SelectMark(mark, true);
             }
         }
     }

@@ -27,8 +27,8 @@ namespace App.Annotation.Tools
 			if (!Contains(points[0]))
 				return;
 
-			ImGearPoint start = (ImGearPoint)Controller.TransformPoint(points[0]);
-			ImGearPoint end = (ImGearPoint)Controller.TransformPoint(points[points.Length - 1]);
+			ImGearPoint start = (ImGearPoint)Converter.TransformPoint(points[0]);
+			ImGearPoint end = (ImGearPoint)Converter.TransformPoint(points[points.Length - 1]);
 			int dx = end.X - start.X;
 			int dy = end.Y - start.Y;
 			foreach (ImGearARTMark oMark in _page)
@@ -54,7 +54,7 @@ namespace App.Annotation.Tools
 					}
 				}
 			}
-			_annotator.View.Invalidate();
+			_registrar.View.Invalidate();
 		}
 
 		/// <summary>
@@ -65,7 +65,7 @@ namespace App.Annotation.Tools
 			IImGearRectangle oBounds = GetSelectionBounds();
 			if (oBounds == null)
 				return false;
-			IImGearPoint oPoint = Controller.TransformPoint(point);
+			IImGearPoint oPoint = Converter.TransformPoint(point);
 			return oPoint.X >= oBounds.Left && oPoint.X <= oBounds.Right && oPoint.Y >= oBounds.Top && oPoint.Y <= oBounds.Bottom;
 		}
 
@@ -241,7 +241,7 @@ namespace App.Annotation.Tools
 		/// <summary>
 		/// Gets value indicating whether this mark is callout mark.
 		/// </summary>
-		public bool IsSingleSegment
+		public bool IsCallout
 		{
 			get
 			{
@@ -252,7 +252,7 @@ namespace App.Annotation.Tools
 		/// <summary>
 		/// Gets value indicating whether this mark is image mark.
 		/// </summary>
-		public bool IsPointBased
+		public bool IsImage
 		{
 			get
 			{
@@ -263,7 +263,7 @@ namespace App.Annotation.Tools
 		/// <summary>
 		/// Gets value indicating whether this mark is text mark.
 		/// </summary>
-		public bool IsRuler
+		public bool IsText
 		{
 			get
 			{

@@ -138,13 +138,13 @@ namespace App.Annotation.Tools {
         public virtual void SetStartHeadType(ImGearARTLineHeadType headType) { }
         public virtual void SetEndHeadType(ImGearARTLineHeadType headType) { }
         public virtual void SetStyle(ImGearARTPenStyle style) { }
-        public virtual void SetThickness(int thickness) { }
+        public virtual void SetPrecision(int precision) { }
         public virtual void SetOrientation(ImGearOrientationModes orientation) { }
         public virtual void SetFitMode(ImGearFitModes fitMode) { }
-        public virtual void SetEnabled(bool enabled) { }
-        public virtual void SetRotation(int rotation) { }
-        public virtual void SetPinOffset(int offset) { }
-        public virtual void SetPinVisible(bool visible) { }
+        public virtual void SetClosed(bool closed) { }
+        public virtual void SetStartLineLength(int length) { }
+        public virtual void SetEndLineLength(int length) { }
+        public virtual void SetBorderShading(bool shading) { }
         public virtual void SetPinAlignment(ImGearARTPinAlignment alignment) { }
         #endregion
     }

@@ -67,7 +67,7 @@ namespace App.Annotation.Tools
 			ImGearPoint[] input = GetInputPoints(points);
 			_pagePoints = input == null ? null : Draft(input);
 			if (_pagePoints != null)
-				_renderer.Attach(_annotator.View, input);
+				_renderer.Attach(_registrar.View, input);
 		}
 
 		/// <summary>
@@ -80,7 +80,7 @@ namespace App.Annotation.Tools
 				return;
 
 			ImGearMarkCreatingEventArgs e = new ImGearMarkCreatingEventArgs(_controller.CreateMark(_mark, _pagePoints, _createData));
-			_annotator.View.RaiseMarkCreating(ref e);
+			_registrar.View.RaiseMarkCreating(ref e);
 			RemovePreview();
 			if (e.Cancel)
 			{
@@ -91,7 +91,7 @@ namespace App.Annotation.Tools
 			_page.AddMark(e.Mark);
 			if (MarkCreated != null)
 				MarkCreated(this, new MarkEventArgs(e.Mark));
-			_annotator.View.Invalidate();
+			_registrar.View.Invalidate();
 		}
 
 		/// <summary>
@@ -108,12 +108,12 @@ namespace App.Annotation.Tools
 		internal void Redraw(ImGearPoint[] points)
 		{
 			if (_pagePoints != null)
-				_renderer.Attach(_annotator.View, GetInputPoints(points));
+				_renderer.Attach(_registrar.View, GetInputPoints(points));
 		}
 
 		internal void RemovePreview()
 		{
-			_renderer.Detach(_annotator.View);
+			_renderer.Detach(_registrar.View);
 		}
 
 		/// <summary>
@@ -137,7 +137,7 @@ namespace App.Annotation.Tools
 		{
 			ImGearPoint[] pagePoints = new ImGearPoint[points.Length];
 			for (int i = 0; i < points.Length; i++)
-				pagePoints[i] = (ImGearPoint)Controller.TransformPoint(points[i]);
+				pagePoints[i] = (ImGearPoint)Converter.TransformPoint(points[i]);
 			ImGearARTMark draft = _controller.DrawInProgressMark(_mark, pagePoints, null, _createData);
 			if (draft == null)
 				return null;

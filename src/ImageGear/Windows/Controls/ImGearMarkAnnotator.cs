@@ -562,19 +562,19 @@ namespace ImageGear.Windows.Controls
             }
             else if (e.Command == NextPageCommand && TryGetFlag(e, out flag))
             {
-                handler.SetEnabled(flag);
+                handler.SetClosed(flag);
             }
             else if (e.Command == FlipHorizontalCommand && TryGetIndex(parameter, out index))
             {
-                handler.SetThickness(index);
+                handler.SetPrecision(index);
             }
             else if (e.Command == PreviousPageCommand && TryGetIndex(parameter, out index))
             {
-                handler.SetRotation(index);
+                handler.SetStartLineLength(index);
             }
             else if (e.Command == FirstPageCommand && TryGetIndex(parameter, out index))
             {
-                handler.SetPinOffset(index);
+                handler.SetEndLineLength(index);
             }
             else if (e.Command == FlipVerticalCommand && parameter is ImGearOrientationModes)
             {
@@ -582,7 +582,7 @@ namespace ImageGear.Windows.Controls
             }
             else if (e.Command == LastPageCommand && TryGetFlag(e, out flag))
             {
-                handler.SetPinVisible(flag);
+                handler.SetBorderShading(flag);
             }
             else if (e.Command == PrintCommand && parameter is ImGearARTPinAlignment)
             {
