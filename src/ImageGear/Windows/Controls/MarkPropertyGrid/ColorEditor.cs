@@ -31,8 +31,6 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
             property.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(property_PropertyChanged);
             property.ValueError += new EventHandler<ExceptionEventArgs>(property_ValueError);
 
-            System.Windows.Media.Color tempColor = (System.Windows.Media.Color)currentValue;
-
             pnlColor = new StackPanel[3];
             boxColor = new TextBox[3];
             sldColor = new Slider[3];
@@ -53,7 +51,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
             // This fills the sliders and boxes from the current value. Their change handlers fire,
             // but initialized is still false, so no write goes back to the property during
             // construction.
-            GetValue();
+            UpdateControls();
 
             pnl = new StackPanel();
             pnl.Children.Add(sampleRectangle);
@@ -121,7 +119,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
         // Update Values
         private void box_LostFocus(object sender, RoutedEventArgs e)
         {
-            GetValue();
+            UpdateControls();
         }
         /// <summary>
         /// Unparsable non-empty text is reverted to the current colour. Empty text and values
@@ -138,7 +136,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
             if (!result)
             {
                 if (box.Text.Length > 0)
-                    GetValue();
+                    UpdateControls();
                 return;
             }
 
@@ -167,8 +165,8 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
         }
         private void sld_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            Slider box = (Slider)sender;
-            string val = ((int)box.Value).ToString();
+            Slider slider = (Slider)sender;
+            string val = ((int)slider.Value).ToString();
 
             // Every slider move rebuilds the whole colour from all three sliders and writes it
             // back to the property once initialised.
@@ -176,7 +174,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
 
             for (int i = 0; i < 3; ++i)
             {
-                if (box == sldColor[i])
+                if (slider == sldColor[i])
                 {
                     if (boxColor[i].Text != val)
                         boxColor[i].Text = val;
@@ -188,10 +186,9 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
 
         private void SetValue()
         {
-            System.Windows.Media.Color tempColor = (System.Windows.Media.Color)currentValue;
             // The slider range is 0 to 255, so the byte cast truncates, for example 127.9 becomes
             // 127. Alpha is always 255.
-            tempColor = System.Windows.Media.Color.FromArgb(255, (byte)sldColor[0].Value, (byte)sldColor[1].Value, (byte)sldColor[2].Value);
+            System.Windows.Media.Color tempColor = System.Windows.Media.Color.FromArgb(255, (byte)sldColor[0].Value, (byte)sldColor[1].Value, (byte)sldColor[2].Value);
 
             currentValue = tempColor;
 
@@ -202,23 +199,21 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
         }
 
         // Update Controls
-        private void GetValue()
+        private void UpdateControls()
         {
             System.Windows.Media.Color tempColor = (System.Windows.Media.Color)currentValue;
-            int tempValue;
             // The sliders take the colour one at a time, so no mixed colour is written back.
             bool writeBack = initialized;
             initialized = false;
 
-            sldColor[0].Value = (double)tempColor.R;
-            sldColor[1].Value = (double)tempColor.G;
-            sldColor[2].Value = (double)tempColor.B;
+            sldColor[0].Value = tempColor.R;
+            sldColor[1].Value = tempColor.G;
+            sldColor[2].Value = tempColor.B;
             initialized = writeBack;
 
             for (int i = 0; i < 3; ++i)
             {
-                tempValue = (int)sldColor[i].Value;
-                boxColor[i].Text = tempValue.ToString();
+                boxColor[i].Text = ((int)sldColor[i].Value).ToString();
             }
 
             sampleRectangle.Background = new SolidColorBrush(tempColor);
@@ -246,7 +241,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
                 if ((System.Windows.Media.Color)currentValue != (System.Windows.Media.Color)Property.Value)
                 {
                     currentValue = Property.Value;
-                    GetValue();
+                    UpdateControls();
                 }
             }
         }
