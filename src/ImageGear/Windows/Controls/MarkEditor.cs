@@ -28,7 +28,7 @@ namespace ImageGear.Windows.Controls
     public static readonly DependencyProperty MarkProperty = DependencyProperty.Register("Mark",
       typeof(ImGearARTMark), typeof(MarkEditor), new PropertyMetadata(null, OnMarkPropertyChanged));
 
-    internal static readonly DependencyProperty SelectedObjectProperty = DependencyProperty.Register("Component",
+    internal static readonly DependencyProperty ComponentProperty = DependencyProperty.Register("Component",
       typeof(object), typeof(MarkEditor), new PropertyMetadata(null, OnComponentSelectionChanged));
 
     internal static readonly DependencyProperty LabelWidthProperty = DependencyProperty.Register("TitleHeight",
@@ -56,7 +56,7 @@ namespace ImageGear.Windows.Controls
       }
     }
 
-    internal static Color MyCategoryBackgoundColor
+    internal static Color CategoryBackgroundColor
     {
       // Fully opaque pale blue used as the group header background.
       get { return Color.FromArgb(255, 233, 236, 250); }
@@ -120,8 +120,8 @@ namespace ImageGear.Windows.Controls
 
     internal object Component
     {
-      get { return GetValue(SelectedObjectProperty); }
-      set { SetValue(SelectedObjectProperty, value); }
+      get { return GetValue(ComponentProperty); }
+      set { SetValue(ComponentProperty, value); }
     }
 
     static void OnMarkPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs ea)
@@ -156,7 +156,7 @@ namespace ImageGear.Windows.Controls
         // The counter starts at 0, so this single header lands in row 1 after the clear.
         int rowCount = 0;
         // With no selection, the grid is reduced to one header row with no property rows under it.
-        view.Editor_CreateCategoryRow(ControllerStrings.DecodeString(350159584), false, ref rowCount);
+        view.CreateCategoryRow(ControllerStrings.DecodeString(350159584), false, ref rowCount);
       }
       else
       {
@@ -168,7 +168,7 @@ namespace ImageGear.Windows.Controls
     {
       myIsLoaded = true;
       // A Component set before loading only got flagged; its rows are built now.
-      OnComponentSelectionChanged(this, new DependencyPropertyChangedEventArgs(SelectedObjectProperty, null, this.Component));
+      OnComponentSelectionChanged(this, new DependencyPropertyChangedEventArgs(ComponentProperty, null, this.Component));
     }
 
     void UpdateWrapper()
@@ -224,7 +224,7 @@ namespace ImageGear.Windows.Controls
     static PropertyGridLabel CreateLabel(string labelName, string propertyText)
     {
       TextBlock textBlock = new TextBlock() { Text = propertyText, Margin = new Thickness(0d) };
-      PropertyGridLabel label = new PropertyGridLabel(); ;
+      PropertyGridLabel label = new PropertyGridLabel();
       // The GUID without hyphens is 32 hex characters, giving each label a unique name made only
       // of letters, digits and underscores.
       label.Name = "SomeName_" + Guid.NewGuid().ToString().Replace("-", "");
@@ -357,7 +357,7 @@ namespace ImageGear.Windows.Controls
         }
       }
 
-      Editor_CreateCategoryRow(category, allPropertiesHidden, ref rowCount);
+      CreateCategoryRow(category, allPropertiesHidden, ref rowCount);
 
       foreach (PropertyItem item in filteredList)
       {
@@ -408,13 +408,13 @@ namespace ImageGear.Windows.Controls
 
     static FrameworkElement CreateMargin(string tag)
     {
-      return new Border() { Background = new SolidColorBrush(MyCategoryBackgoundColor), Tag = tag };
+      return new Border() { Background = new SolidColorBrush(CategoryBackgroundColor), Tag = tag };
     }
 
     static FrameworkElement CreateLabelCell(PropertyGridLabel label, string tag)
     {
       var cell = new Border() { Tag = tag, Child = label };
-      cell.BorderBrush = new SolidColorBrush(MyCategoryBackgoundColor);
+      cell.BorderBrush = new SolidColorBrush(CategoryBackgroundColor);
       cell.BorderThickness = new Thickness(0, 0, 1, 1);
       return cell;
     }
@@ -422,7 +422,7 @@ namespace ImageGear.Windows.Controls
     static FrameworkElement CreateEditorCell(ValueEditorBase editor, string tag)
     {
       var cell = new Border() { Tag = tag, Child = editor };
-      cell.BorderBrush = new SolidColorBrush(MyCategoryBackgoundColor);
+      cell.BorderBrush = new SolidColorBrush(CategoryBackgroundColor);
       cell.BorderThickness = new Thickness(0, 0, 0, 1);
       return cell;
     }
@@ -434,18 +434,18 @@ namespace ImageGear.Windows.Controls
       var panel = new StackPanel() { Tag = category, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(3, 0, 3, 0) };
       panel.Children.Add(hideIcon);
       panel.Children.Add(showIcon);
-      return new Border() { Background = new SolidColorBrush(MyCategoryBackgoundColor), Child = panel };
+      return new Border() { Background = new SolidColorBrush(CategoryBackgroundColor), Child = panel };
     }
 
     static FrameworkElement CreateCategory(string category)
     {
       var text = new TextBlock() { Text = category, FontWeight = FontWeights.Bold, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(5, 0, 0, 0) };
-      return new Border() { Background = new SolidColorBrush(MyCategoryBackgoundColor), Child = text };
+      return new Border() { Background = new SolidColorBrush(CategoryBackgroundColor), Child = text };
     }
 
-    void Editor_CreateRichTextBox(int inRowCount)
+    void CreateSplitter(int inRowCount)
     {
-      GridSplitter mySplitter = new GridSplitter(); ;
+      GridSplitter mySplitter = new GridSplitter();
 
       mySplitter.IsTabStop = false;
       mySplitter.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
@@ -470,8 +470,8 @@ namespace ImageGear.Windows.Controls
         if (objectTag != null)
         {
           // This cast assumes every non-null Tag in the grid is a string.
-          string Tag = (string)objectTag;
-          if (inTag == Tag)
+          string tag = (string)objectTag;
+          if (inTag == tag)
           {
             member.Visibility = isVisible ? Visibility.Visible : System.Windows.Visibility.Collapsed;
           }
@@ -479,7 +479,7 @@ namespace ImageGear.Windows.Controls
       }
     }
 
-    FrameworkElement CreateHideShowButton(Visibility isVisible)
+    FrameworkElement CreateHideButton(Visibility isVisible)
     {
       FrameworkElement control = MarkEditor.CreateIconForCategory("NoCategory");
       control.Visibility = isVisible;
@@ -487,7 +487,7 @@ namespace ImageGear.Windows.Controls
       return control;
     }
 
-    FrameworkElement CreateHideShowButton2(Visibility isVisible)
+    FrameworkElement CreateShowButton(Visibility isVisible)
     {
       FrameworkElement control = MarkEditor.CreateIconForCategory("Show");
       control.Visibility = isVisible;
@@ -531,7 +531,7 @@ namespace ImageGear.Windows.Controls
       this.mySelectedEditor.IsSelected = true;
     }
 
-    void Editor_CreateCategoryRow(string category, bool isHidden, ref int rowCount)
+    void CreateCategoryRow(string category, bool isHidden, ref int rowCount)
     {
       rowCount++;
       System.Windows.Controls.RowDefinitionCollection rows = this.propertyGrid.RowDefinitions;
@@ -541,9 +541,9 @@ namespace ImageGear.Windows.Controls
 
       // Exactly one of the two icons is visible: the hide icon when the group is expanded, the
       // show icon when it is collapsed.
-      FrameworkElement control = CreateHideShowButton(isHidden ? Visibility.Collapsed : Visibility.Visible);
-      FrameworkElement control2 = CreateHideShowButton2(isHidden ? Visibility.Visible : Visibility.Collapsed);
-      var header = CreateCategoryPanel(category, control, control2);
+      FrameworkElement hideIcon = CreateHideButton(isHidden ? Visibility.Collapsed : Visibility.Visible);
+      FrameworkElement showIcon = CreateShowButton(isHidden ? Visibility.Visible : Visibility.Collapsed);
+      var header = CreateCategoryPanel(category, hideIcon, showIcon);
 
       this.propertyGrid.Children.Add(header);
       Grid.SetRow(header, rowCount);
@@ -560,22 +560,22 @@ namespace ImageGear.Windows.Controls
     void CategoryHide_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
     {
       var border = sender as FrameworkElement;
-      var strPanel = border.Parent as System.Windows.Controls.Panel;
-      string category = (string)strPanel.Tag;
+      var panel = border.Parent as System.Windows.Controls.Panel;
+      string category = (string)panel.Tag;
       // Assumes the panel holds the hide icon at index 0 and the show icon at index 1, and that
       // its Tag is the category name.
-      strPanel.Children[0].Visibility = Visibility.Collapsed;
-      strPanel.Children[1].Visibility = Visibility.Visible;
+      panel.Children[0].Visibility = Visibility.Collapsed;
+      panel.Children[1].Visibility = Visibility.Visible;
       ChangeVisibilityOfMembers(false, category);
     }
 
     void CategoryShow_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
     {
       var border = sender as FrameworkElement;
-      var strPanel = border.Parent as System.Windows.Controls.Panel;
-      string category = (string)strPanel.Tag;
-      strPanel.Children[0].Visibility = Visibility.Visible;
-      strPanel.Children[1].Visibility = Visibility.Collapsed;
+      var panel = border.Parent as System.Windows.Controls.Panel;
+      string category = (string)panel.Tag;
+      panel.Children[0].Visibility = Visibility.Visible;
+      panel.Children[1].Visibility = Visibility.Collapsed;
       ChangeVisibilityOfMembers(true, category);
     }
 
@@ -586,14 +586,14 @@ namespace ImageGear.Windows.Controls
       Close(this, new RoutedEventArgs());
     }
 
-    void UpdateComponentProperties(object selecteditem)
+    void UpdateComponentProperties(object selectedItem)
     {
       this.ClearComponentProperties();
-      int rowCount = CreateRows(selecteditem);
+      int rowCount = CreateRows(selectedItem);
 
       // No splitter is added when there are no rows to span.
       if (rowCount > 0)
-        Editor_CreateRichTextBox(rowCount);
+        CreateSplitter(rowCount);
     }
 
     void ClearComponentProperties()
