@@ -97,26 +97,26 @@ namespace ImageGear.Windows.Controls
         protected static bool UpdateCursor(ImGearPoint point, ImGearDoublePoint mousePoint, ImGearAnnotatorMarkControllerData markControllerData)
         {
             var x = mousePoint.X;
-            var y1 = mousePoint.Y;
+            var y = mousePoint.Y;
             var page = (ImGearARTPage)markControllerData.Display.ARTPage;
             // ConvertCoordinates works in place on an array, so the single point is wrapped in
             // one.
-            var pagePoint = new ImGearDoublePoint[] { new ImGearDoublePoint(point.X, point.Y) };
+            var devicePoint = new ImGearDoublePoint[] { new ImGearDoublePoint(point.X, point.Y) };
             // convert image coordinates to screen coordinates
-            page.ConvertCoordinates(markControllerData.View, markControllerData.Display, ImGearCoordConvModes.IMAGE_TO_DEVICE, pagePoint);
+            page.ConvertCoordinates(markControllerData.View, markControllerData.Display, ImGearCoordConvModes.IMAGE_TO_DEVICE, devicePoint);
             // corners of the square around the point, sized by the click precision
             var pointRange = new ImGearDoublePoint[4];
             // For example, a point at (100, 50) with precision 3 gives a square from (97, 47) to
             // (103, 53).
-            pointRange[0] = new ImGearDoublePoint(pagePoint[0].X - markControllerData.ClickPrecision, pagePoint[0].Y - markControllerData.ClickPrecision);
-            pointRange[1] = new ImGearDoublePoint(pagePoint[0].X - markControllerData.ClickPrecision, pagePoint[0].Y + markControllerData.ClickPrecision);
-            pointRange[2] = new ImGearDoublePoint(pagePoint[0].X + markControllerData.ClickPrecision, pagePoint[0].Y - markControllerData.ClickPrecision);
-            pointRange[3] = new ImGearDoublePoint(pagePoint[0].X + markControllerData.ClickPrecision, pagePoint[0].Y + markControllerData.ClickPrecision);
+            pointRange[0] = new ImGearDoublePoint(devicePoint[0].X - markControllerData.ClickPrecision, devicePoint[0].Y - markControllerData.ClickPrecision);
+            pointRange[1] = new ImGearDoublePoint(devicePoint[0].X - markControllerData.ClickPrecision, devicePoint[0].Y + markControllerData.ClickPrecision);
+            pointRange[2] = new ImGearDoublePoint(devicePoint[0].X + markControllerData.ClickPrecision, devicePoint[0].Y - markControllerData.ClickPrecision);
+            pointRange[3] = new ImGearDoublePoint(devicePoint[0].X + markControllerData.ClickPrecision, devicePoint[0].Y + markControllerData.ClickPrecision);
             IComparer pointComparer = new DoublePointComparer();
             // After sorting, index 0 is taken as the minimum corner and index 3 as the maximum for
             // the bounds test below.
             Array.Sort(pointRange, pointComparer);
-            if (x >= pointRange[0].X && x <= pointRange[3].X && y1 >= pointRange[0].Y && y1 <= pointRange[3].Y)
+            if (x >= pointRange[0].X && x <= pointRange[3].X && y >= pointRange[0].Y && y <= pointRange[3].Y)
             {
                 markControllerData.Cursor = Cursors.Hand;
                 return true;

@@ -42,8 +42,8 @@ namespace ImageGear.Windows.Controls
         /// </summary>
         public override bool CanCreateMark(IEnumerable<ImGearPoint> points, ImGearAnnotatorCreateMarkData createMarkData)
         {
-            ImGearPoint[] points2 = ImGearAnnotatorMarkController.ToPointArray(points);
-            if (points2.Length < 2)
+            ImGearPoint[] pointArray = ImGearAnnotatorMarkController.ToPointArray(points);
+            if (pointArray.Length < 2)
                 return createMarkData.IsDoubleClick;
             return true;
         }

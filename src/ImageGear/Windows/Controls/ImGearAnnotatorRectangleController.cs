@@ -121,7 +121,7 @@ namespace ImageGear.Windows.Controls
         {
             // This is a copy of the cursor position, so the Shift snapping below can move it
             // without changing the caller's point.
-            ImGearPoint oppositePoint = new ImGearPoint(point.X, point.Y);
+            ImGearPoint draggedPoint = new ImGearPoint(point.X, point.Y);
 
             switch (markControllerData.ResizeType)
             {
@@ -144,7 +144,7 @@ namespace ImageGear.Windows.Controls
                                 // and Abs lets the drag cross the centre without giving a negative
                                 // width. For example, a centre at 100 and the cursor at 130 give a
                                 // width of 60.
-                                rect.Right = Math.Abs(oppositePoint.X - initialCentralPointX) * 2 + rect.Left;
+                                rect.Right = Math.Abs(draggedPoint.X - initialCentralPointX) * 2 + rect.Left;
                                 // This re-centres the span on the initial centre, moving both
                                 // edges by the same amount. It relies on Right being set first,
                                 // so Width already holds the new size.
@@ -157,7 +157,7 @@ namespace ImageGear.Windows.Controls
                                 int initialCentralPointY = (int)Math.Round(markControllerData.InitialMarkRectangle.Top +
                                                                markControllerData.InitialMarkRectangle.Height / 2.0);
 
-                                rect.Bottom = Math.Abs(oppositePoint.Y - initialCentralPointY) * 2 + rect.Top;
+                                rect.Bottom = Math.Abs(draggedPoint.Y - initialCentralPointY) * 2 + rect.Top;
                                 int shiftY = initialCentralPointY - (int)Math.Round(rect.Height / 2.0) - rect.Top;
                                 rect.Top += shiftY;
                                 rect.Bottom += shiftY;
@@ -175,13 +175,13 @@ namespace ImageGear.Windows.Controls
                                 // Without Ctrl, the edge opposite the one being dragged stays
                                 // fixed at InitialOppositePoint. Min and Max keep Left at or below
                                 // Right, even when the cursor moves past the fixed edge.
-                                rect.Left = Math.Min(oppositePoint.X, markControllerData.InitialOppositePoint.X);
-                                rect.Right = Math.Max(oppositePoint.X, markControllerData.InitialOppositePoint.X);
+                                rect.Left = Math.Min(draggedPoint.X, markControllerData.InitialOppositePoint.X);
+                                rect.Right = Math.Max(draggedPoint.X, markControllerData.InitialOppositePoint.X);
                                 break;
                             case ImGearResizeType.North:
                             case ImGearResizeType.South:
-                                rect.Top = Math.Min(oppositePoint.Y, markControllerData.InitialOppositePoint.Y);
-                                rect.Bottom = Math.Max(oppositePoint.Y, markControllerData.InitialOppositePoint.Y);
+                                rect.Top = Math.Min(draggedPoint.Y, markControllerData.InitialOppositePoint.Y);
+                                rect.Bottom = Math.Max(draggedPoint.Y, markControllerData.InitialOppositePoint.Y);
                                 break;
                         }
                     }
@@ -193,7 +193,7 @@ namespace ImageGear.Windows.Controls
                     {
                         // By default a corner drag is anchored at the opposite corner captured
                         // when the drag began.
-                        ImGearPoint centralPoint = new ImGearPoint(markControllerData.InitialOppositePoint.X,
+                        ImGearPoint anchorPoint = new ImGearPoint(markControllerData.InitialOppositePoint.X,
                                                                    markControllerData.InitialOppositePoint.Y);
 
                         if (markControllerData.IsHoldingCtrl)
@@ -201,15 +201,15 @@ namespace ImageGear.Windows.Controls
                             // With Ctrl held, the anchor becomes the centre of the initial
                             // rectangle. The dragged corner is then mirrored around it further
                             // down.
-                            centralPoint.X = (int)Math.Round(markControllerData.InitialMarkRectangle.Left + markControllerData.InitialMarkRectangle.Width / 2.0);
-                            centralPoint.Y = (int)Math.Round(markControllerData.InitialMarkRectangle.Top + markControllerData.InitialMarkRectangle.Height / 2.0);
+                            anchorPoint.X = (int)Math.Round(markControllerData.InitialMarkRectangle.Left + markControllerData.InitialMarkRectangle.Width / 2.0);
+                            anchorPoint.Y = (int)Math.Round(markControllerData.InitialMarkRectangle.Top + markControllerData.InitialMarkRectangle.Height / 2.0);
                         }
 
                         if (markControllerData.IsHoldingShift)
                         {
                             // Keep the proportions of the initial rectangle
-                            int yDif = Math.Abs(oppositePoint.Y - centralPoint.Y);
-                            int xDif = Math.Abs(oppositePoint.X - centralPoint.X);
+                            int yDif = Math.Abs(draggedPoint.Y - anchorPoint.Y);
+                            int xDif = Math.Abs(draggedPoint.X - anchorPoint.X);
 
                             // The 0.001 threshold only guards the division further down. A mark
                             // with zero height cannot keep its proportions, so the offsets are
@@ -238,18 +238,18 @@ namespace ImageGear.Windows.Controls
                             // The offsets were calculated as magnitudes, so the cursor's side of
                             // the anchor is put back here. This lets a snapped drag still flip
                             // across the anchor.
-                            if (oppositePoint.X < centralPoint.X)
+                            if (draggedPoint.X < anchorPoint.X)
                             {
                                 xDif = -xDif;
                             }
 
-                            if (oppositePoint.Y < centralPoint.Y)
+                            if (draggedPoint.Y < anchorPoint.Y)
                             {
                                 yDif = -yDif;
                             }
 
-                            oppositePoint.X = centralPoint.X + xDif;
-                            oppositePoint.Y = centralPoint.Y + yDif;
+                            draggedPoint.X = anchorPoint.X + xDif;
+                            draggedPoint.Y = anchorPoint.Y + yDif;
                         }
 
                         // This runs after the Shift snapping, so the mirrored corner comes from
@@ -258,16 +258,16 @@ namespace ImageGear.Windows.Controls
                         if (markControllerData.IsHoldingCtrl)
                         {
                             // Mirror the dragged point around the center of the initial rectangle
-                            centralPoint = new ImGearPoint(centralPoint.X * 2 - oppositePoint.X,
-                                                           centralPoint.Y * 2 - oppositePoint.Y);
+                            anchorPoint = new ImGearPoint(anchorPoint.X * 2 - draggedPoint.X,
+                                                           anchorPoint.Y * 2 - draggedPoint.Y);
                         }
 
                         // Whichever way the drag went, the two corners are normalised so that Left
                         // and Top never exceed Right and Bottom.
-                        rect.Left = Math.Min(centralPoint.X, oppositePoint.X);
-                        rect.Right = Math.Max(centralPoint.X, oppositePoint.X);
-                        rect.Top = Math.Min(centralPoint.Y, oppositePoint.Y);
-                        rect.Bottom = Math.Max(centralPoint.Y, oppositePoint.Y);
+                        rect.Left = Math.Min(anchorPoint.X, draggedPoint.X);
+                        rect.Right = Math.Max(anchorPoint.X, draggedPoint.X);
+                        rect.Top = Math.Min(anchorPoint.Y, draggedPoint.Y);
+                        rect.Bottom = Math.Max(anchorPoint.Y, draggedPoint.Y);
                     }
                     break;
             }
