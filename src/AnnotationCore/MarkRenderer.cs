@@ -211,7 +211,7 @@ namespace AnnotationCore
 
             // The marker sits on the most recent point, centered on it by offsetting half its
             // size.
-            ImGearPoint last = points[points.GetLength(0) - 1];
+            ImGearPoint last = points[points.Length - 1];
             Ellipse marker = new Ellipse();
             marker.IsHitTestVisible = false;
             float half = markerSize / 2f;

@@ -8,7 +8,7 @@ namespace AnnotationCore
 	using ImageGear.Display;
 	using ImageGear.Windows.Controls;
 
-	// IImGearAnnotatorMarkController for the polyline mark.
+	// ImGearAnnotatorMarkController for the polyline mark.
 	internal class PolylineController : ImGearAnnotatorPolyController
 	{
 		public PolylineController()
@@ -61,7 +61,7 @@ namespace AnnotationCore
 		}
 	}
 
-	// IImGearAnnotatorMarkController for the ruler mark.
+	// ImGearAnnotatorMarkController for the ruler mark.
 	internal class RulerController : ImGearAnnotatorPolyController
 	{
 		public RulerController()
@@ -104,7 +104,7 @@ namespace AnnotationCore
 		}
 	}
 
-	// IImGearAnnotatorMarkController for the protractor mark.
+	// ImGearAnnotatorMarkController for the protractor mark.
 	internal class ProtractorController : ImGearAnnotatorPolyController
 	{
 		public ProtractorController()

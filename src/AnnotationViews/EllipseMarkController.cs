@@ -27,10 +27,10 @@ namespace AnnotationViews
             ellipse.Width = bounds.Width;
             ellipse.Height = bounds.Height;
 
-            validate(ellipse);
+            NormalizeBounds(ellipse);
         }
 
-        private void validate(ImGearARTMark mark)
+        private void NormalizeBounds(ImGearARTMark mark)
         {
             ImGearRectangle r = mark.Bounds;
             if (r.Width < 0) { int t = r.Right; r.Right = r.Left; r.Left = t; }
@@ -52,7 +52,7 @@ namespace AnnotationViews
             return new MarkEditorWindow();
         }
 
-        public override ImGearARTMark DrawInProgressMark(ImGearARTMark mark, IEnumerable<ImGearPoint> points, ImGearARTPresentationState inputState, ImGearAnnotatorCreateMarkData actualData)
+        public override ImGearARTMark DrawInProgressMark(ImGearARTMark mark, IEnumerable<ImGearPoint> points, ImGearARTPresentationState presentationState, ImGearAnnotatorCreateMarkData createMarkData)
         {
             ImGearPoint[] pts = ImGearAnnotatorMarkController.ToPointArray(points);
 

@@ -13,12 +13,6 @@ namespace AnnotationViews
     /// </summary>
     internal class PolylineBuilder
     {
-        private const int AlternatePolylineKind = 4;
-        private const int PolylineKind = 502;
-        private const int PolygonKind = 604;
-        private const int CurveKind = 517;
-        private const int PolyRulerKind = 607;
-
         //used to reduce the number of points in a dynamic mark - throttled points that follow
         //the previous one within this number of milliseconds are dropped.
         private long throttleInterval = 250;
@@ -122,10 +116,10 @@ namespace AnnotationViews
         /// <param name="x">X coordinate of the mouse; used to detect hover state.</param>
         /// <param name="y">Y coordinate of the mouse; used to detect hover state.</param>
         /// <param name="closeBuffer">The largest distance from a vertex that counts as hovering over it.</param>
-        /// <param name="closedBuffer">The squared length to area ratio of the closed part above which the mark counts as closed.</param>
+        /// <param name="closedRatio">The squared length to area ratio of the closed part above which the mark counts as closed.</param>
         /// <param name="mark">The mark whose points are removed beyond the hovered vertex.</param>
         /// <param name="typeOfMark">The type of composite mark manipulated by this method: polyline, polygon, curve or poly ruler.</param>
-        public bool HitTest(double x, double y, double closeBuffer, double closedBuffer, ref ImGearARTMark mark, ImGearARTMarkType typeOfMark)
+        public bool HitTest(double x, double y, double closeBuffer, double closedRatio, ref ImGearARTMark mark, ImGearARTMarkType typeOfMark)
         {
             bool hit = false;
 
@@ -138,7 +132,7 @@ namespace AnnotationViews
                     double length = ComputeLength(index);
                     double ratio = (length * length) / area;
 
-                    if (ratio > closedBuffer)
+                    if (ratio > closedRatio)
                     {
                         hit = true;
                         RemovePointsFrom(index, ref mark, typeOfMark);
@@ -231,22 +225,22 @@ namespace AnnotationViews
             {
                 if (mark != null)
                 {
-                    if ((int)kind == AlternatePolylineKind || (int)kind == PolylineKind)
+                    if (kind == ImGearARTMarkType.ImtArtChain || kind == ImGearARTMarkType.ImtArtPolyline)
                     {
                         int count = ((ImGearARTPolyline)mark).NumberOfPoints;
                         ((ImGearARTPolyline)mark).RemovePoints(index + 1, count - index - 1);
                     }
-                    else if ((int)kind == PolygonKind)
+                    else if (kind == ImGearARTMarkType.ImtArtPolygon)
                     {
                         int count = ((ImGearARTPolygon)mark).NumberOfPoints;
                         ((ImGearARTPolygon)mark).RemovePoints(index + 1, count - index - 1);
                     }
-                    else if ((int)kind == CurveKind)
+                    else if (kind == ImGearARTMarkType.ImtArtCurve)
                     {
                         int count = ((ImGearARTCurve)mark).NumberOfPoints;
                         ((ImGearARTCurve)mark).RemovePoints(index + 1, count - index - 1);
                     }
-                    else if ((int)kind == PolyRulerKind)
+                    else if (kind == ImGearARTMarkType.ImtArtPolyRuler)
                     {
                         int count = ((ImGearARTPolyRuler)mark).NumberOfPoints;
                         ((ImGearARTPolyRuler)mark).RemovePoints(index + 1, count - index - 1);
@@ -274,7 +268,7 @@ namespace AnnotationViews
             if (throttle)
             {
                 //Calculate if the throttle interval has elapsed
-                long interval = 10000 * this.ThrottleInterval;
+                long interval = TimeSpan.TicksPerMillisecond * this.ThrottleInterval;
                 skipped = ((DateTime.UtcNow.Ticks - lastTimestamp) < interval);
                 if (skipped)
                     return;

@@ -10,13 +10,13 @@ namespace Annotation.Tests
 {
     public class MeasurementTests
     {
-        private static ImGearResolution Resolution(ImGearResolutionUnits units, int x, int xDenominator, int y, int yDenominator)
+        private static ImGearResolution Resolution(ImGearResolutionUnits units, int xNumerator, int xDenominator, int yNumerator, int yDenominator)
         {
             ImGearResolution resolution = new ImGearResolution();
             resolution.Units = units;
-            resolution.XNumerator = x;
+            resolution.XNumerator = xNumerator;
             resolution.XDenominator = xDenominator;
-            resolution.YNumerator = y;
+            resolution.YNumerator = yNumerator;
             resolution.YDenominator = yDenominator;
             return resolution;
         }

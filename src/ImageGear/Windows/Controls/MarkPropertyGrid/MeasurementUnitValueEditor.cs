@@ -12,9 +12,8 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
 
         public override void InitializeCombo()
         {
-            var enumValues = new AnnotationViews.MeasurementUnitMap();
-            // Each value must be an ImGearARTMeasurementUnit, or the foreach cast throws.
-            foreach (ImageGear.ART.ImGearARTMeasurementUnit value in enumValues.Values)
+            var unitMap = new AnnotationViews.MeasurementUnitMap();
+            foreach (ImageGear.ART.ImGearARTMeasurementUnit value in unitMap.Values)
             {
                 cbo.Items.Add(value);
             }

@@ -105,7 +105,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
 
         void property_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "Value")
+            if (e.PropertyName == StringResources.P_PROPERTY_VALUE)
             {
                 currentValue = Property.Value;
                 // Re-enters sld_ValueChanged, which writes back only when the value differs.

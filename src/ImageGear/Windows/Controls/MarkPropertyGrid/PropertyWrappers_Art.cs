@@ -252,8 +252,7 @@ namespace ImageGear.Windows.Controls.MarkPropertyGrid
                             {
                                 // Only page index 0 is read, so for a multi-page file only the
                                 // first page is shown.
-                                var page = ImGearFileFormats.LoadPage(stream, 0);
-                                mark.Page = page;
+                                mark.Page = ImGearFileFormats.LoadPage(stream, 0);
                                 mark.FileName = value;
                             }
                             catch (Exception ex) { MessageBox.Show(ex.Message); };
